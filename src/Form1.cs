@@ -375,6 +375,13 @@ namespace Personal_Data_Librarian
 			{
 			}
 			
+			DocumentWatcher = new FileSystemWatcher(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
+			DocumentWatcher.NotifyFilter = NotifyFilters.FileName;
+			DocumentWatcher.Created += new FileSystemEventHandler(F_Created);
+			DocumentWatcher.Renamed += new RenamedEventHandler(F_Renamed);
+			DocumentWatcher.Changed += new FileSystemEventHandler(F_Created);
+			DocumentWatcher.IncludeSubdirectories = true;
+
 			//Get XML saved Data
 			//
 			String Path = Personal_Data_Librarian.Properties.Resources.CategoryFile;
@@ -425,9 +432,6 @@ namespace Personal_Data_Librarian
 			Done = false;
 			Path = Personal_Data_Librarian.Properties.Resources.ItemFile;
 
-      if (!File.Exists(Path))
-        ImportFileButton_Click(this, null);
-
 			try
 			{
         if (!File.Exists (Path))
@@ -467,8 +471,8 @@ namespace Personal_Data_Librarian
 					//Import Outlook Inbox and Outbox
 					//
 
-          LoadInbox();
-          LoadOutbox();
+          LoadInboxMenuItem_Click(this, null);
+          LoadOutboxMenuItem_Click(this, null);
           ImportWatchedFolders(false);
 
 					if(Outlook == null) Outlook = new Outlook.Application();
@@ -505,17 +509,23 @@ namespace Personal_Data_Librarian
 
 			StandardView.ExpandAll();
 			UserView.ExpandAll();
-			ItemView.Columns[1].Width = 0;
 
 			FilterStandardView.ExpandAll();
 			FilterUserView.ExpandAll();
-			FilterItemView.Columns[1].Width = 0;
-			FilterItemView.Columns[9].Width = 0;
-			FilterItemView.Columns[10].Width = 0;
-			FilterItemView.Columns[11].Width = 0;
+		}
 
-			SaveTimer.Tick += new EventHandler(this.OnProcessSaveTimer);
-			SaveTimer.Interval = 1000;
+		/// <summary>
+		/// Copies the attributes of the element at XMLReader into the fields of the same name.
+		/// </summary>
+		private void ReadStruct(object Target)
+		{
+			while(XMLReader.MoveToNextAttribute())
+			{
+				System.Reflection.FieldInfo Field = Target.GetType().GetField(XMLReader.Name);
+				if(Field != null)
+					Field.SetValue(Target, Convert.ChangeType(XMLReader.Value, Field.FieldType));
+			}
+			XMLReader.MoveToElement();
 		}
 
 		/// <summary>

@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.Win32;
-using Microsoft.Office.Interop.Outlook;
 using Redemption;
 
 namespace Personal_Data_Librarian {

@@ -7,8 +7,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Ini;
-using Models;
 
 namespace Personal_Data_Librarian
 {
@@ -318,7 +316,6 @@ namespace Personal_Data_Librarian
 											AddDirectory(name,null);
 											break;
 										case "OutlookFolders":
-											Outlook.NameSpace NS = Outlook.GetNamespace("MAPI");
 											String Path = XMLReader.GetAttribute("Name");
 											OutlookFolders.Items.Add(Path);
 
@@ -338,37 +335,7 @@ namespace Personal_Data_Librarian
 									
 											LastFilterFileCategory.Items.Clear();
 
-											Outlook.MAPIFolder BaseFolder = NS.Folders["Personal Folders"];
-											String[] PathParts = Path.Split('\\');
-											RootUserCategory.Node.Expand();
-											Category OutlookCategory;
-											if((OutlookCategory = RootUserCategory.Goto("Outlook")) == null)
-											{
-												OutlookCategory = new Category("Outlook",RootUserCategory);
-												OutlookCategory.Notes = "Outlook";
-											}
-											for(int pf = 3; pf < PathParts.Length; pf++)
-											{
-												Category SubCat;
-												if((SubCat = OutlookCategory.Goto(PathParts[pf])) == null)
-												{
-													SubCat = new Category(PathParts[pf],OutlookCategory);
-													SubCat.Notes = PathParts[pf];
-												}
-												OutlookCategory.Node.Expand();
-												OutlookCategory = SubCat;
-												BaseFolder = BaseFolder.Folders[PathParts[pf]];
-											}
-											foreach (object MailItem in BaseFolder.Items) 
-											{
-												AddOutlookItem(BaseFolder, MailItem, OutlookCategory);
-												System.Runtime.InteropServices.Marshal.ReleaseComObject(MailItem); 
-											}
-											foreach (object FolderItem in BaseFolder.Folders)
-											{
-												AddOutlookItem(BaseFolder, FolderItem, OutlookCategory);
-												System.Runtime.InteropServices.Marshal.ReleaseComObject(FolderItem);
-											}
+											ImportOutlookFolder(Path);
 											break;
 									}
 									break;
@@ -576,6 +543,42 @@ namespace Personal_Data_Librarian
 				Items.Clear();
 				FilterColumns.Clear();
 				return false;
+			}
+		}
+
+		void ImportOutlookFolder(string Path)
+		{
+			Outlook.NameSpace NS = Outlook.GetNamespace("MAPI");
+			Outlook.MAPIFolder BaseFolder = NS.Folders["Personal Folders"];
+			String[] PathParts = Path.Split('\\');
+			RootUserCategory.Node.Expand();
+			Category OutlookCategory;
+			if((OutlookCategory = RootUserCategory.Goto("Outlook")) == null)
+			{
+				OutlookCategory = new Category("Outlook",RootUserCategory);
+				OutlookCategory.Notes = "Outlook";
+			}
+			for(int pf = 3; pf < PathParts.Length; pf++)
+			{
+				Category SubCat;
+				if((SubCat = OutlookCategory.Goto(PathParts[pf])) == null)
+				{
+					SubCat = new Category(PathParts[pf],OutlookCategory);
+					SubCat.Notes = PathParts[pf];
+				}
+				OutlookCategory.Node.Expand();
+				OutlookCategory = SubCat;
+				BaseFolder = BaseFolder.Folders[PathParts[pf]];
+			}
+			foreach (object MailItem in BaseFolder.Items) 
+			{
+				AddOutlookItem(BaseFolder, MailItem, OutlookCategory);
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(MailItem); 
+			}
+			foreach (object FolderItem in BaseFolder.Folders)
+			{
+				AddOutlookItem(BaseFolder, FolderItem, OutlookCategory);
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(FolderItem);
 			}
 		}
 		#endregion

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Security.Cryptography;
-using Outlook = Microsoft.Office.Interop.Outlook;
 using Microsoft.CSharp;
 using System.Runtime.InteropServices;
 using System.Security.AccessControl;
@@ -617,6 +616,23 @@ namespace Personal_Data_Librarian
                 AutoloadMenuItem.Checked = true;
                 WatchMyDocuments = true;
             }
+            DocumentWatcher.EnableRaisingEvents = WatchMyDocuments;
+        }
+
+        private void menuItem3_Click(object sender, System.EventArgs e) {
+            ClientSize = new Size(ClientSizeWidth, ClientSizeHeight);
+            OrganizeGroupBox.Width = OrganizeGroupBoxCurrentWidth = OrganizeGroupBoxOldWidth = OrganizeGroupBoxWidth;
+            FilterGroupBox.Width = FilterGroupBoxCurrentWidth = FilterGroupBoxOldWidth = FilterGroupBoxWidth;
+            StandardBox.Height = StandardViewCurrentHeight = StandardViewOldHeight = StandardBoxHeight;
+            FilterStandardBox.Height = FilterStandardViewCurrentHeight = FilterStandardViewOldHeight = FilterStandardBoxHeight;
+            ItemView.Height = ItemViewCurrentHeight = ItemViewOldHeight = ItemViewHeight;
+            FilterItemView.Height = FilterItemViewCurrentHeight = FilterItemViewOldHeight = FilterItemViewHeight;
+            CategorizeHelpNotesBox.Width = CategorizeHelpNotesBoxCurrentWidth = CategorizeHelpNotesBoxOldWidth = CategorizeHelpNotesBoxWidth;
+            CategorizeHelpView.Width = CategorizeHelpViewCurrentWidth = CategorizeHelpViewOldWidth = CategorizeHelpViewWidth;
+            FindHelpNotesBox.Width = FindHelpNotesBoxCurrentWidth = FindHelpNotesBoxOldWidth = FindHelpNotesBoxWidth;
+            FindHelpView.Width = FindHelpViewCurrentWidth = FindHelpViewOldWidth = FindHelpViewWidth;
+            FilterTabPageOldWidth = OrganizeTabPageOldWidth = OrganizeTabPage.Width;
+            FilterTabPageOldHeight = OrganizeTabPageOldHeight = OrganizeTabPage.Height;
         }
         private void button2_Click(object sender, System.EventArgs e) {
             Dialog.ShowNewFolderButton = false;
@@ -626,7 +642,7 @@ namespace Personal_Data_Librarian
                 IEnumerator myEnumerator;
                 myEnumerator = WatchFolders.Items.GetEnumerator();
                 while (myEnumerator.MoveNext()) {
-                    if (tmp == myEnumerator.Current.ToString()) {
+                    if (tmp == ((ListViewItem)myEnumerator.Current).Text) {
                         found = true;
                         break;
                     }
@@ -649,7 +665,7 @@ namespace Personal_Data_Librarian
         private void F_Created(object sender, FileSystemEventArgs e) {
             string[] ext = e.FullPath.Split(new char[] { '.' });
             string System = e.FullPath;
-            string[] segments = System.Split(new char[] { '\\' });
+            string[] segments = System.Split(new char[] { Path.DirectorySeparatorChar });
             if (ext[ext.Length - 1] != "tmp") {
                 if ((segments[segments.Length - 1].Length >= 2) && (segments[segments.Length - 1].Substring(0, 2) == "~$")) {
                 }
@@ -660,7 +676,7 @@ namespace Personal_Data_Librarian
                             tmp1 = segments[i];
                         }
                         else {
-                            tmp1 = tmp1 + "\\" + segments[i];
+                            tmp1 = tmp1 + Path.DirectorySeparatorChar + segments[i];
                         }
                     }
                     string[] filter1 = Directory.GetFileSystemEntries(tmp1);
@@ -679,7 +695,7 @@ namespace Personal_Data_Librarian
         private void F_Renamed(object sender, RenamedEventArgs e) {
             string[] ext = e.FullPath.Split(new char[] { '.' });
             string System = e.FullPath;
-            string[] segments = System.Split(new char[] { '\\' });
+            string[] segments = System.Split(new char[] { Path.DirectorySeparatorChar });
             if (ext[ext.Length - 1] != "tmp") {
                 if ((segments[segments.Length - 1].Length >= 2) && (segments[segments.Length - 1].Substring(0, 2) == "~$")) {
                 }
@@ -690,7 +706,7 @@ namespace Personal_Data_Librarian
                             tmp1 = segments[i];
                         }
                         else {
-                            tmp1 = tmp1 + "\\" + segments[i];
+                            tmp1 = tmp1 + Path.DirectorySeparatorChar + segments[i];
                         }
                     }
                     string[] filter1 = Directory.GetFileSystemEntries(tmp1);
@@ -711,6 +727,60 @@ namespace Personal_Data_Librarian
             if (WatchFolders.SelectedItems.Count != 0) {
                 ((FileSystemWatcher)WatchFolders.SelectedItems[0].Tag).EnableRaisingEvents = false;
                 WatchFolders.Items.Remove(WatchFolders.SelectedItems[0]);
+            }
+        }
+
+        private void button3_Click(object sender, System.EventArgs e) {
+            OutlookBrowser ob = new OutlookBrowser();
+            ob.RootFolder = Outlook.GetNamespace("MAPI").Folders["Personal Folders"];
+            if (ob.ShowDialog(this) == DialogResult.OK && ob.SelectedFolderPath != null) {
+                foreach (ListViewItem lvi in OutlookFolders.Items) {
+                    if (lvi.Text == ob.SelectedFolderPath) {
+                        MessageBox.Show("You are already watching this folder");
+                        return;
+                    }
+                }
+                OutlookFolders.Items.Add(ob.SelectedFolderPath);
+            }
+        }
+
+        private void button4_Click(object sender, System.EventArgs e) {
+            if (OutlookFolders.SelectedItems.Count != 0) {
+                OutlookFolders.Items.Remove(OutlookFolders.SelectedItems[0]);
+            }
+        }
+
+        private void button5_Click(object sender, System.EventArgs e) {
+            ImportWatchedFolders(true);
+        }
+
+        private void ImportWatchedFolders(bool Show) {
+            Category c;
+            if ((c = RootTemporaryCategory.Goto("New to PDL")) == null) {
+                c = new Category("New to PDL", RootTemporaryCategory);
+                c.Notes = "New imported items";
+            }
+            c.Items.Clear();
+            if ((c = RootTemporaryCategory.Goto("Last Import")) == null) {
+                c = new Category("Last Import", RootTemporaryCategory);
+                c.Notes = "Latest imported items";
+            }
+            c.Items.Clear();
+            foreach (ListViewItem lvi in WatchFolders.Items) {
+                AddDirectory(lvi.Text, null);
+            }
+            foreach (ListViewItem lvi in OutlookFolders.Items) {
+                ImportOutlookFolder(lvi.Text);
+            }
+            if (Show) {
+                c = RootTemporaryCategory.Goto("New to PDL");
+                if (c.Items.Count == 0) {
+                    c = RootTemporaryCategory.Goto("Last Import");
+                }
+                IgnoreSelection = true;
+                SelectCategory(c, "Attributes");
+                IgnoreSelection = false;
+                ShowCategoryItems();
             }
         }
     }

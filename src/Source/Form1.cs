@@ -48,6 +48,18 @@ namespace Personal_Data_Librarian
 			CategorizeHelpViewOldWidth = CategorizeHelpViewCurrentWidth		= CategorizeHelpView.Width;
 			FindHelpNotesBoxOldWidth = FindHelpNotesBoxCurrentWidth			= FindHelpNotesBox.Width;
 			FindHelpViewOldWidth = FindHelpViewCurrentWidth					= FindHelpView.Width;
+			ClientSizeWidth = ClientSize.Width;
+			ClientSizeHeight = ClientSize.Height;
+			OrganizeGroupBoxWidth = OrganizeGroupBox.Width;
+			FilterGroupBoxWidth = FilterGroupBox.Width;
+			StandardBoxHeight = StandardBox.Height;
+			FilterStandardBoxHeight = FilterStandardBox.Height;
+			ItemViewHeight = ItemView.Height;
+			FilterItemViewHeight = FilterItemView.Height;
+			CategorizeHelpNotesBoxWidth = CategorizeHelpNotesBox.Width;
+			CategorizeHelpViewWidth = CategorizeHelpView.Width;
+			FindHelpNotesBoxWidth = FindHelpNotesBox.Width;
+			FindHelpViewWidth = FindHelpView.Width;
 
 
 			if(!System.IO.Directory.Exists( System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\Personal Data Librarian"))
@@ -720,6 +732,7 @@ namespace Personal_Data_Librarian
 			SaveTimer.Start();
 			Dialog.SelectedPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 			AutoloadMenuItem.Checked = WatchMyDocuments;
+			DocumentWatcher.EnableRaisingEvents = WatchMyDocuments;
 			if(Release)
 			{
 				Text = "Personal Data Librarian";

@@ -656,7 +656,7 @@ namespace Personal_Data_Librarian
 	          }
 	          }
 	      
-	      SelectedItem = null;
+	      SelectedItem = (currentTabText == "Categorize" && ItemView.SelectedItems.Count == 1) ? (Item)ItemView.SelectedItems[0].Tag : null;
 	    }
 	    
 	    private void FilterUserView_AfterCheck(object sender, System.Windows.Forms.TreeViewEventArgs e)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Runtime.InteropServices;
 
-using Outlook=Microsoft.Office.Interop.Outlook;
 using Redemption;
 
 namespace Personal_Data_Librarian

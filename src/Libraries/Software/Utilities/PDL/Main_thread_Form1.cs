@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
-using Outlook = Microsoft.Office.Interop.Outlook;
 using Redemption;
 
 namespace Personal_Data_Librarian
@@ -277,6 +276,8 @@ namespace Personal_Data_Librarian
 		#endregion
 
 		#region File handling
+		private delegate void AddFileDelegate( string Name, Category C );
+
 		private void AutoAddFile( string Name, Category C )
 		{
 			AddFile(Name,C);
