@@ -37,7 +37,7 @@ namespace Personal_Data_Librarian.Tests
 		/// <summary>Empties HOME for a first start.</summary>
 		public static void FreshHome()
 		{
-			Assert.Contains("Personal_Data_Librarian.Tests", Home);
+			Assert.Contains("personal_data_librarian.tests", Home);
 			if (Directory.Exists(Home))
 				Directory.Delete(Home, true);
 			Directory.CreateDirectory(Home);
@@ -84,7 +84,7 @@ namespace Personal_Data_Librarian.Tests
 
 		public object Call(string Name, params object[] Args)
 		{
-			MethodInfo M = typeof(Form1).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+			MethodInfo M = typeof(Form1).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
 				.First(X => X.Name == Name && X.GetParameters().Length == Args.Length
 					&& X.GetParameters().Select((P, I) => Args[I] == null || P.ParameterType.IsInstanceOfType(Args[I])).All(B => B));
 			try
@@ -119,7 +119,10 @@ namespace Personal_Data_Librarian.Tests
 				if (Dialog == null)
 					return;
 				T.Stop();
-				Shown = Dialog.Text + "\n" + string.Join("\n", All(Dialog).Where(C => C is Label).Select(C => C.Text));
+				// Mono's message box draws its text itself: it is in a field of the form.
+				Shown = Dialog.Text + "\n" + string.Join("\n", All(Dialog).Where(C => C is Label).Select(C => C.Text)
+					.Concat(Dialog.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+						.Where(F => F.FieldType == typeof(string)).Select(F => (string)F.GetValue(Dialog))));
 				if (Answer != null)
 					Answer(Dialog);
 				Press(Dialog, Button);
