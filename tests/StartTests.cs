@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -22,6 +23,68 @@ namespace Personal_Data_Librarian.Tests
 						P.Temporary.Node.Nodes.Cast<TreeNode>().Select(N => N.Text));
 					Assert.Equal(new[] { "Files", "Outlook" }, P.Categories.Node.Nodes.Cast<TreeNode>().Select(N => N.Text));
 					Assert.True(Directory.Exists(Pdl.Data));
+				}
+			});
+		}
+	
+		[Fact]
+		public void AboutShowsTheVersionAndTheTrialsEnd()
+		{
+			Pdl.Run(() =>
+			{
+				using (Pdl P = Pdl.Start())
+				{
+					P.Watchers(false);
+					Func<string> Shown = Pdl.Modal("OK");
+					P.Click("menuItem6_Click");
+					Assert.Contains("Version 1.0.4", Shown());
+					Assert.Contains("Trial, Expires " + DateTime.Parse(P.Get<string>("Expiration")), Shown());
+				}
+			});
+		}
+
+		/// <summary>A saved library whose trial ends at Expiration.</summary>
+		static string SavedWithExpiration(DateTime Expiration)
+		{
+			using (Pdl P = Pdl.Start())
+			{
+				P.Watchers(false);
+				P.Set("Expiration", Expiration.ToString());
+				P.Click("SaveMenuItem_Click");
+			}
+			return File.ReadAllText(Path.Combine(Pdl.Data, "PDL.xml"));
+		}
+
+		[Fact]
+		public void AnExpiredTrialClosesWithoutSaving()
+		{
+			Pdl.Run(() =>
+			{
+				string Saved = SavedWithExpiration(DateTime.Now.AddDays(-1));
+				Func<string> Shown = Pdl.Modal("OK");
+				Form1 Form = new Form1();
+				// Form1_Load closes the window; Mono's Show then trips over it (a NullReferenceException in
+				// XplatUIX11.SetMenu), where .NET just ends. Either way the program is over.
+				Exception Failure = Record.Exception(() => Form.Show());
+				Assert.True(Failure == null || Failure is NullReferenceException);
+				Assert.Contains("trial period of Personal Data Librarian has ended", Shown());
+				Assert.True(Form.IsDisposed);
+				Assert.Equal(Saved, File.ReadAllText(Path.Combine(Pdl.Data, "PDL.xml")));
+			});
+		}
+
+		[Fact]
+		public void ATrialEndingWithinAWeekNagsAndGoesOn()
+		{
+			Pdl.Run(() =>
+			{
+				SavedWithExpiration(DateTime.Now.AddDays(3));
+				Func<string> Shown = Pdl.Modal("OK");
+				using (Pdl P = Pdl.Start(false))
+				{
+					Assert.Contains("ends within seven days", Shown());
+					Assert.False(P.Form.IsDisposed);
+					Assert.NotNull(P.Categories.Goto("Files"));
 				}
 			});
 		}

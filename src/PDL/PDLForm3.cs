@@ -457,52 +457,42 @@ namespace Personal_Data_Librarian
 
 				if(OrganizeGroupBoxSavedWidth == 0)
 					OrganizeGroupBoxSavedWidth = OrganizeGroupBox.Width;
-				OrganizeGroupBoxWidth = OrganizeGroupBox.Width;
 				OrganizeGroupBox.Width = OrganizeGroupBoxCurrentWidth = OrganizeGroupBoxOldWidth = OrganizeGroupBoxSavedWidth;
 
 				if(FilterGroupBoxSavedWidth == 0)
 					FilterGroupBoxSavedWidth = FilterGroupBox.Width;
-				FilterGroupBoxWidth = FilterGroupBox.Width;
 				FilterGroupBox.Width = FilterGroupBoxCurrentWidth = FilterGroupBoxOldWidth = FilterGroupBoxSavedWidth;
 
 				if(StandardViewSavedHeight == 0)
 					StandardViewSavedHeight = StandardView.Height;
-				StandardBoxHeight = StandardBox.Height;
 				StandardBox.Height = StandardViewCurrentHeight = StandardViewOldHeight = StandardViewSavedHeight;
 
 				if(FilterStandardViewSavedHeight == 0)
 					FilterStandardViewSavedHeight = FilterStandardView.Height;
-				FilterStandardBoxHeight = FilterStandardBox.Height;
 				FilterStandardBox.Height = FilterStandardViewCurrentHeight = FilterStandardViewOldHeight = FilterStandardViewSavedHeight;
 
 				if(ItemViewSavedHeight == 0)
 					ItemViewSavedHeight = ItemView.Height;
-				ItemViewHeight = ItemView.Height;
 				ItemView.Height = ItemViewCurrentHeight = ItemViewOldHeight = ItemViewSavedHeight;
 
 				if(FilterItemViewSavedHeight == 0)
 					FilterItemViewSavedHeight = FilterItemView.Height;
-				FilterItemViewHeight = FilterItemView.Height;
 				FilterItemView.Height = FilterItemViewCurrentHeight = FilterItemViewOldHeight = FilterItemViewSavedHeight;
 
 				if(CategorizeHelpNotesBoxSavedWidth == 0)
 					CategorizeHelpNotesBoxSavedWidth = CategorizeHelpNotesBox.Width;
-				CategorizeHelpNotesBoxWidth = CategorizeHelpNotesBox.Width;
 				CategorizeHelpNotesBox.Width = CategorizeHelpNotesBoxCurrentWidth = CategorizeHelpNotesBoxOldWidth = CategorizeHelpNotesBoxSavedWidth;
 
 				if(CategorizeHelpViewSavedWidth == 0)
 					CategorizeHelpViewSavedWidth = CategorizeHelpView.Width;
-				CategorizeHelpViewWidth = CategorizeHelpView.Width;
 				CategorizeHelpView.Width = CategorizeHelpViewCurrentWidth = CategorizeHelpViewOldWidth = CategorizeHelpViewSavedWidth;
 
 				if(FindHelpNotesBoxSavedWidth == 0)
 					FindHelpNotesBoxSavedWidth = FindHelpNotesBox.Width;
-				FindHelpNotesBoxWidth = FindHelpNotesBox.Width;
 				FindHelpNotesBox.Width = FindHelpNotesBoxCurrentWidth = FindHelpNotesBoxOldWidth = FindHelpNotesBoxSavedWidth;
 
 				if(FindHelpViewSavedWidth == 0)
 					FindHelpViewSavedWidth = FindHelpView.Width;
-				FindHelpViewWidth = FindHelpView.Width;
 				FindHelpView.Width = FindHelpViewCurrentWidth = FindHelpViewOldWidth = FindHelpViewSavedWidth;
 
 
