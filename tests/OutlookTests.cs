@@ -20,6 +20,8 @@ namespace Personal_Data_Librarian.Tests
 			File.WriteAllLines(Path.Combine(Inbox, "hello.msg"), new[] { "From: Zoe Miller", "To: Al Smith; Bea Jones",
 				"Subject: Hello", "Received: 2024-03-05 10:00", "Sent: 2024-03-04 09:00", "Categories: Work, Travel" });
 			File.WriteAllLines(Path.Combine(Inbox, "later.msg"), new[] { "From: Yan", "Subject: Later" });
+			Directory.CreateDirectory(Path.Combine(Store, "Personal Folders", "Sent Items"));
+			File.WriteAllLines(Path.Combine(Store, "Personal Folders", "Sent Items", "sent.msg"), new[] { "To: Zoe Miller", "Subject: Sent" });
 			Environment.SetEnvironmentVariable("PDL_OUTLOOK_STORE", Store);
 		}
 
@@ -63,8 +65,10 @@ namespace Personal_Data_Librarian.Tests
 			});
 		}
 
-		[Fact]
-		public void TheInboxImportStopsAtMonosRelease()
+		[Theory]
+		[InlineData("LoadInboxMenuItem_Click", "Inbox")]
+		[InlineData("LoadOutboxMenuItem_Click", "Sent Items")]
+		public void TheInboxAndSentItemsImportsStopAtMonosRelease(string Handler, string Folder)
 		{
 			Pdl.Run(() =>
 			{
@@ -72,9 +76,31 @@ namespace Personal_Data_Librarian.Tests
 				{
 					P.Watchers(false);
 					Func<string> Shown = Pdl.Modal("OK");
-					P.Click("LoadInboxMenuItem_Click");
+					P.Click(Handler);
 					Assert.Contains("Unable to invoke Outlook", Shown());
+					Assert.Single(Pdl.Find(P.Categories, "Outlook", Folder).Items);
+				}
+			});
+		}
+
+		[Theory]
+		[InlineData("ImportOutlookFolderButton_Click")]
+		[InlineData("ImportOutlookMenuItem_Click")]
+		public void ImportOutlookFolderFilesTheChosenFolderUntilMonosRelease(string Handler)
+		{
+			Pdl.Run(() =>
+			{
+				using (Pdl P = Pdl.Start())
+				{
+					P.Watchers(false);
+					Pdl.Modal("OK", Dialog =>
+					{
+						TreeView Tree = Pdl.All(Dialog).OfType<TreeView>().Single();
+						Tree.SelectedNode = Tree.Nodes[0].Nodes.Cast<TreeNode>().Single(N => N.Text == "Inbox");
+					});
+					Assert.Throws<ArgumentException>(() => P.Click(Handler));
 					Assert.Single(Pdl.Find(P.Categories, "Outlook", "Inbox").Items);
+					Assert.Single(P.Temporary.Goto("New to PDL").Items);
 				}
 			});
 		}

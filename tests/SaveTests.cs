@@ -35,6 +35,7 @@ namespace Personal_Data_Librarian.Tests
 					Projects.Columns = new Hashtable { { 1, new ItemColumn("Name", 300) }, { 2, new ItemColumn("Length", 90) } };
 					Projects.SortColumn = 1;
 					Projects.SortDirection = "Down";
+					P.Get<Splash>("SplashForm").ShowAgain.Checked = true;
 					P.Click("SaveMenuItem_Click");
 				}
 				using (Pdl P = Pdl.Start(false))
@@ -48,6 +49,7 @@ namespace Personal_Data_Librarian.Tests
 					Assert.Equal(new[] { "Name:300", "Length:90" }, new[] { 1, 2 }.Select(N => ((ItemColumn)Projects.Columns[N]).Name + ":" + ((ItemColumn)Projects.Columns[N]).Width));
 					Assert.Equal(1, Projects.SortColumn);
 					Assert.Equal("Down", Projects.SortDirection);
+					Assert.False(P.Get<bool>("ShowSplash"));
 					Item After = P.Items.Values.Cast<Item>().Single(I => I.Name == "a.txt");
 					foreach (string Field in new[] { "Number", "Type", "ID", "Notes", "Path", "Extension", "Length", "CreationTime", "LastAccessTime", "LastWriteTime", "Organized" })
 						Assert.Equal(typeof(Item).GetField(Field).GetValue(Before), typeof(Item).GetField(Field).GetValue(After));

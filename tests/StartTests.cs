@@ -23,6 +23,14 @@ namespace Personal_Data_Librarian.Tests
 						P.Temporary.Node.Nodes.Cast<TreeNode>().Select(N => N.Text));
 					Assert.Equal(new[] { "Files", "Outlook" }, P.Categories.Node.Nodes.Cast<TreeNode>().Select(N => N.Text));
 					Assert.True(Directory.Exists(Pdl.Data));
+
+					// The window's first activation shows the welcome, once.
+					Func<string> Shown = Pdl.Modal("OK");
+					P.Click("Form1_Activated");
+					Assert.Contains("Welcome to Personal Data Librarian", Shown());
+					Func<string> Again = Pdl.Modal("OK");
+					P.Click("Form1_Activated");
+					Assert.Null(Again());
 				}
 			});
 		}

@@ -65,7 +65,7 @@ namespace Personal_Data_Librarian.Tests
 		[Fact]
 		public void ImportWatchedFoldersImportsThemAndTheListsAreSaved()
 		{
-			string Store = Path.Combine(Path.GetDirectoryName(Pdl.Home), "store");
+			string Store = Path.Combine(Path.GetDirectoryName(Pdl.Home), "empty-store");
 			Directory.CreateDirectory(Path.Combine(Store, "Personal Folders", "Inbox", "Projects"));
 			Environment.SetEnvironmentVariable("PDL_OUTLOOK_STORE", Store);
 			try
@@ -130,14 +130,14 @@ namespace Personal_Data_Librarian.Tests
 				using (Pdl P = Pdl.Start())
 				{
 					Assert.True(P.Get<MenuItem>("AutoloadMenuItem").Checked);
-					Pdl.Write("docs/on.txt");
+					Pdl.Write("on.txt");
 					Assert.True(Pdl.Wait(() => P.Items.Values.Cast<Item>().Any(I => I.Name == "on.txt")));
 					P.Click("AutoloadMenuItem_Click");
 					Assert.False(P.Get<MenuItem>("AutoloadMenuItem").Checked);
-					Pdl.Write("docs/off.txt");
+					Pdl.Write("off.txt");
 					Assert.False(Pdl.Wait(() => P.Items.Values.Cast<Item>().Any(I => I.Name == "off.txt"), 3));
 					P.Click("AutoloadMenuItem_Click");
-					Pdl.Write("docs/again.txt");
+					Pdl.Write("again.txt");
 					Assert.True(Pdl.Wait(() => P.Items.Values.Cast<Item>().Any(I => I.Name == "again.txt")));
 				}
 			});
