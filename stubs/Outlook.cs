@@ -45,7 +45,7 @@ namespace Outlook
 	{
 		private string Store;
 
-		public NameSpace(string Store)
+		internal NameSpace(string Store)
 		{
 			this.Store = Store;
 		}
@@ -70,7 +70,7 @@ namespace Outlook
 	{
 		private List<MAPIFolder> List = new List<MAPIFolder>();
 
-		public Folders(string Store, string Directory)
+		internal Folders(string Store, string Directory)
 		{
 			if (Directory != null && System.IO.Directory.Exists(Directory))
 				foreach (string Sub in System.IO.Directory.GetDirectories(Directory))
@@ -100,7 +100,7 @@ namespace Outlook
 
 		public string StoreID;
 
-		public MAPIFolder(string Store, string Directory)
+		internal MAPIFolder(string Store, string Directory)
 		{
 			StoreID = Store;
 			this.Directory = Directory;
