@@ -13,7 +13,6 @@ namespace Personal_Data_Librarian.Tests
 		static Pdl WithFiles()
 		{
 			Pdl P = Pdl.Start();
-			P.Watchers(false);
 			Category Files = P.Categories.Goto("Files");
 			foreach (string Name in new[] { "a.txt", "b.txt", "c.doc" })
 				P.Call("AddFile", Pdl.Write("files/" + Name, Name), Files);
@@ -296,7 +295,6 @@ namespace Personal_Data_Librarian.Tests
 				Process.Start("chmod", "+x " + Script).WaitForExit();
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					P.Call("AddFile", Script, P.Categories.Goto("Files"));
 					P.Set("ClickedCategory", P.Categories.Goto("Files"));
 					P.Click("UserView_DoubleClick");

@@ -14,7 +14,6 @@ namespace Personal_Data_Librarian.Tests
 		static Pdl WithFiles()
 		{
 			Pdl P = Pdl.Start();
-			P.Watchers(false);
 			Category Files = P.Categories.Goto("Files");
 			Category Sub = new Category("Sub", Files);
 			P.Call("AddFile", Pdl.Write("find/a.txt"), Files);

@@ -25,7 +25,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					string A = Pdl.Write("in/a.txt"), B = Pdl.Write("in/b.txt");
 					ChooseFiles(A, B);
 					P.Click(Handler);
@@ -52,7 +51,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					string Small = Pdl.Write("in/small.txt", "12345");
 					string Big = Pdl.Write("in/big.dat", new string('x', 5000));
 					P.Call("AddFile", Small, null);
@@ -87,7 +85,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Pdl.Write("docs/a.txt");
 					Pdl.Write("docs/sub/b.txt");
 					P.Get<FolderBrowserDialog>("Dialog").SelectedPath = Path.Combine(Pdl.Home, "docs");
@@ -125,7 +122,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					string A = Pdl.Write("drop/a.txt");
 					Pdl.Write("drop/dir/b.txt");
 					DragEventArgs Enter = Drop(P.ItemView, null, new DataObject(DataFormats.FileDrop, new[] { A }));
@@ -148,7 +144,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Category Files = P.Categories.Goto("Files");
 					TreeView UserView = P.Get<TreeView>("UserView");
 					string A = Pdl.Write("drop/a.txt");

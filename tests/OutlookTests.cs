@@ -42,7 +42,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Outlook.MAPIFolder Folder = Inbox();
 					object Mail = Folder.Items.Cast<object>().Single(M => ((Outlook.MailItem)M).Subject == "Hello");
 					// AddOutlookItem releases the COM object it filed; Mono refuses that for anything but a real COM object.
@@ -74,7 +73,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Func<string> Shown = Pdl.Modal("OK");
 					P.Click(Handler);
 					Assert.Contains("Unable to invoke Outlook", Shown());
@@ -92,7 +90,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Pdl.Modal("OK", Dialog =>
 					{
 						TreeView Tree = Pdl.All(Dialog).OfType<TreeView>().Single();
@@ -112,14 +109,12 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Outlook.MAPIFolder Folder = Inbox();
 					Assert.Throws<ArgumentException>(() => P.Call("AddOutlookItem", Folder, Folder.Items.Cast<object>().First(), null));
 					P.Click("SaveMenuItem_Click");
 				}
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					Item Mail = P.Items.Values.Cast<Item>().Single();
 					StringWriter Output = new StringWriter();
 					TextWriter Before = Console.Out;

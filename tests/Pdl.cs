@@ -43,7 +43,8 @@ namespace Personal_Data_Librarian.Tests
 			Directory.CreateDirectory(Home);
 		}
 
-		public static Pdl Start(bool Fresh = true)
+		/// <summary>Starts PDL; its folder watchers stay off unless the test watches.</summary>
+		public static Pdl Start(bool Fresh = true, bool Watching = false)
 		{
 			if (Fresh)
 				FreshHome();
@@ -51,6 +52,8 @@ namespace Personal_Data_Librarian.Tests
 			P.Form = new Form1();
 			P.Form.Show();
 			Application.DoEvents();
+			if (!Watching)
+				P.Watchers(false);
 			return P;
 		}
 

@@ -22,7 +22,6 @@ namespace Personal_Data_Librarian.Tests
 				Item Before;
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Category Projects = new Category("Projects", P.Categories);
 					Category Sub = new Category("Sub & <more>", Projects);
 					P.Call("AddFile", Pdl.Write("lib/a.txt", "12345"), Projects);
@@ -40,7 +39,6 @@ namespace Personal_Data_Librarian.Tests
 				}
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					Category Projects = P.Categories.Goto("Projects");
 					Assert.Equal(new[] { "Files", "Outlook", "Projects" }, P.Categories.Node.Nodes.Cast<TreeNode>().Select(N => N.Text).OrderBy(N => N));
 					Assert.Equal(new[] { "a.txt", "http://example.com/" }, Pdl.Names(Projects));
@@ -71,7 +69,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					P.Click("SaveMenuItem_Click");
 					string First = File.ReadAllText(Saved());
 					P.Call("AddURL", "http://example.com/", null);
@@ -82,7 +79,6 @@ namespace Personal_Data_Librarian.Tests
 				}
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					P.Call("AddURL", "http://example.org/", null);
 					P.Click("QuitMenuItem_Click");
 					Assert.True(P.Form.IsDisposed);
@@ -98,7 +94,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					// The start's layout counts as a change: its autosave comes first.
 					for (int Tick = 0; Tick < 60; Tick++)
 						P.Click("SaveTimerHandler");
@@ -125,7 +120,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					P.Click("SaveMenuItem_Click");
 					P.Call("AddSnippet", "Autosaved", "text", null);
 					P.Call("SaveWorkSpace", "PDLAutosave.xml");
@@ -134,7 +128,6 @@ namespace Personal_Data_Librarian.Tests
 				Func<string> Shown = Pdl.Modal(Answer);
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					Assert.Contains("automatically saved file is more recent", Shown());
 					Assert.Equal(Loaded, P.Items.Values.Cast<Item>().Any(I => I.Name == "Autosaved"));
 				}
@@ -148,7 +141,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					P.Call("AddSnippet", "Kept", "text", null);
 					P.Click("SaveMenuItem_Click");
 				}
@@ -157,7 +149,6 @@ namespace Personal_Data_Librarian.Tests
 				Func<string> Shown = Pdl.Modal("OK");
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					Assert.Contains("cannot be read", Shown());
 					Assert.Contains("Kept", P.Items.Values.Cast<Item>().Select(I => I.Name));
 					Assert.Contains("Kept", File.ReadAllText(Saved()));
@@ -172,7 +163,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Category Files = P.Categories.Goto("Files");
 					string[] Names = { "nine.txt", "eighty.txt", "seven.txt" };
 					int[] Lengths = { 9, 80, 700 };

@@ -42,7 +42,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Func<string> Shown = Pdl.Modal("OK");
 					P.Click("menuItem6_Click");
 					Assert.Contains("Version 1.0.4", Shown());
@@ -56,7 +55,6 @@ namespace Personal_Data_Librarian.Tests
 		{
 			using (Pdl P = Pdl.Start())
 			{
-				P.Watchers(false);
 				P.Set("Expiration", Expiration.ToString());
 				P.Click("SaveMenuItem_Click");
 			}

@@ -26,7 +26,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					string Folder = Path.GetDirectoryName(Pdl.Write("watched/a.txt"));
 					ListView List = P.Get<ListView>("WatchFolders");
 					Watch(P, Folder);
@@ -52,7 +51,6 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					P.Get<FileSystemWatcher>("DocumentWatcher").EnableRaisingEvents = false;
 					string Folder = Path.GetDirectoryName(Pdl.Write("watched/a.txt"));
 					Watch(P, Folder);
 					Pdl.Write("watched/new.txt");
@@ -75,7 +73,6 @@ namespace Personal_Data_Librarian.Tests
 					string Folder;
 					using (Pdl P = Pdl.Start())
 					{
-						P.Watchers(false);
 						Folder = Path.GetDirectoryName(Pdl.Write("watched/a.txt"));
 						Watch(P, Folder);
 						P.Watchers(false);
@@ -106,7 +103,6 @@ namespace Personal_Data_Librarian.Tests
 					}
 					using (Pdl P = Pdl.Start(false))
 					{
-						P.Watchers(false);
 						Assert.Equal(new[] { Folder }, P.Get<ListView>("WatchFolders").Items.Cast<ListViewItem>().Select(L => L.Text));
 						Assert.Equal(new[] { @"\\Personal Folders\Inbox\Projects" }, P.Get<ListView>("OutlookFolders").Items.Cast<ListViewItem>().Select(L => L.Text));
 						Assert.NotNull(Pdl.Find(P.Categories, "Outlook", "Inbox", "Projects"));
@@ -127,7 +123,7 @@ namespace Personal_Data_Librarian.Tests
 		{
 			Pdl.Run(() =>
 			{
-				using (Pdl P = Pdl.Start())
+				using (Pdl P = Pdl.Start(true, true))
 				{
 					Assert.True(P.Get<MenuItem>("AutoloadMenuItem").Checked);
 					Pdl.Write("on.txt");
@@ -168,7 +164,6 @@ namespace Personal_Data_Librarian.Tests
 				int[] Start;
 				using (Pdl P = Pdl.Start())
 				{
-					P.Watchers(false);
 					Start = Layout(P);
 					Rearrange(P);
 					Assert.NotEqual(Start, Layout(P));
@@ -178,7 +173,6 @@ namespace Personal_Data_Librarian.Tests
 				}
 				using (Pdl P = Pdl.Start(false))
 				{
-					P.Watchers(false);
 					Assert.NotEqual(Start, Layout(P));
 					Rearrange(P);
 					P.Click("menuItem3_Click");
