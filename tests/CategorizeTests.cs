@@ -288,7 +288,7 @@ namespace Personal_Data_Librarian.Tests
 			{
 				// Mono here runs an executable item itself; a document or URL would go to xdg-open.
 				Pdl.FreshHome();
-				string Dir = Path.Combine(Pdl.Home, "launch");
+				string Dir = Path.Combine(Pdl.Home, "Launch");
 				Directory.CreateDirectory(Dir);
 				string Script = Path.Combine(Dir, "launched.sh"), Mark = Path.Combine(Dir, "mark");
 				File.WriteAllText(Script, "#!/bin/sh\necho \"$0\" > " + Mark + "\n");
@@ -299,8 +299,9 @@ namespace Personal_Data_Librarian.Tests
 					P.Set("ClickedCategory", P.Categories.Goto("Files"));
 					P.Click("UserView_DoubleClick");
 					Select(P, "launched.sh");
+					Func<string> Refused = Pdl.Modal("OK");
 					P.Click("ItemActivateMenuItem_Click");
-					Assert.True(Pdl.Wait(() => File.Exists(Mark)));
+					Assert.True(Pdl.Wait(() => File.Exists(Mark)), Refused());
 					Assert.Equal(Script, File.ReadAllText(Mark).Trim());
 
 					File.Delete(Script);

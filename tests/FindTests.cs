@@ -124,7 +124,9 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = WithFiles())
 				{
-					string Png = Path.Combine(Pdl.Home, "find", "picture.png");
+					// A folder named with capitals, as My Pictures is: the item's ID is lower-cased.
+					string Dir = Path.Combine(Pdl.Home, "find", "My Pictures"), Png = Path.Combine(Dir, "picture.png");
+					Directory.CreateDirectory(Dir);
 					using (Bitmap B = new Bitmap(40, 20))
 						B.Save(Png, ImageFormat.Png);
 					Category Files = P.Categories.Goto("Files");

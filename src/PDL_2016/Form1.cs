@@ -119,7 +119,7 @@ namespace Personal_Data_Librarian
                 case "File":
                     try
                     {
-                        Process.Start(ThisItem.ID);
+                        Process.Start(Path.Combine(ThisItem.Path, ThisItem.Name));
                     }
                     catch (Exception)
                     {

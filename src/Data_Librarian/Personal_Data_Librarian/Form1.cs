@@ -739,9 +739,9 @@ namespace Personal_Data_Librarian
 	                  case "tif":
 	                  case "ico":
 	                    {
-	                      if(File.Exists(I.ID))
+	                      if(File.Exists(Path.Combine(I.Path, I.Name)))
 	                        {
-	                          Image myImage = Image.FromFile(I.ID);
+	                          Image myImage = Image.FromFile(Path.Combine(I.Path, I.Name));
 	                  
 	                          float x,y;
 	                          int a, b;

@@ -471,11 +471,11 @@ namespace Personal_Data_Librarian
                         case "tif":
                         case "ico":
                         {
-                            if(File.Exists(I.ID))
+                            if(File.Exists(Path.Combine(I.Path, I.Name)))
                             {
                                 try
                                 {
-                                    I1 = Image.FromFile((string)I.ID);
+                                    I1 = Image.FromFile(Path.Combine(I.Path, I.Name));
                                     ScaleH = (float)this.ImageBox.Width / (float)I1.Width;
                                     ScaleV = (float)this.ImageBox.Height / (float)I1.Height;
                                     if(ScaleV < ScaleH)
