@@ -459,7 +459,7 @@ namespace Personal_Data_Librarian
 					else if (e.Data.GetDataPresent("UniformResourceLocator"))
 					{
 						MemoryStream oleStream = (MemoryStream) e.Data.GetData("UniformResourceLocator");
-						string URL = System.Text.Encoding.ASCII.GetString(oleStream.ToArray());
+						string URL = System.Text.Encoding.ASCII.GetString(oleStream.ToArray()).Split('\0')[0];
 						this.AddURL(URL, C);
 					}
 					this.ShowCategoryItems();

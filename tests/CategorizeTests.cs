@@ -134,7 +134,9 @@ namespace Personal_Data_Librarian.Tests
 					Rename(P, New.SubCategory.SiblingCategory, "New Category");
 					Assert.Contains("The category name must be unique", Shown());
 
-					// Delete asks first; Cancel keeps the category.
+					// Delete asks first; Cancel keeps the category. Deleting an ancestor of the shown category shows the deleted one's parent.
+					P.Set("ClickedCategory", Child);
+					P.Click("UserView_DoubleClick");
 					P.Click("UserView_MouseDown", Mouse(MouseButtons.Right, New.Node));
 					Pdl.Modal("Cancel");
 					P.Click("UserDeleteMenuItem_Click");
@@ -142,6 +144,7 @@ namespace Personal_Data_Librarian.Tests
 					Pdl.Modal("OK");
 					P.Click("UserDeleteMenuItem_Click");
 					Assert.Null(P.Categories.Goto("Projects"));
+					Assert.Same(P.Categories, P.Get<Category>("SelectedCategory"));
 					Assert.DoesNotContain("Projects", UserView.Nodes[0].Nodes.Cast<TreeNode>().Select(N => N.Text));
 					Assert.DoesNotContain("Projects", P.Get<TreeView>("FilterUserView").Nodes[0].Nodes.Cast<TreeNode>().Select(N => N.Text));
 				}
@@ -338,6 +341,11 @@ namespace Personal_Data_Librarian.Tests
 					Assert.Equal(new[] { "Name", "Extension", "Length" }, P.ItemView.Columns.Cast<ColumnHeader>().Select(C => C.Text));
 					Assert.Equal(new[] { ".txt", ".txt", ".doc" }, P.Rows(1));
 					Assert.Equal(new[] { "5", "5", "5" }, P.Rows(2));
+
+					// With no category shown there are no columns to select.
+					P.Click("RemoveAttributesMenuItem_Click");
+					P.Click("ColumnsMenuItem_Click");
+					Assert.Empty(P.ItemView.Columns);
 				}
 			});
 		}

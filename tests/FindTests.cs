@@ -131,6 +131,8 @@ namespace Personal_Data_Librarian.Tests
 						B.Save(Png, ImageFormat.Png);
 					Category Files = P.Categories.Goto("Files");
 					P.Call("AddFile", Png, Files);
+					P.Call("AddURL", "http://example.com/", null);
+					Item Url = P.Items.Values.Cast<Item>().Single(I => I.Type == "URL");
 					P.Set("ClickedCategory", Files);
 					P.Click("UserView_DoubleClick");
 					PictureBox Image = P.Get<PictureBox>("ImageBox");
@@ -138,6 +140,9 @@ namespace Personal_Data_Librarian.Tests
 						L.Selected = L.Text == "picture.png";
 					P.Click("ItemView_Enter");
 					Assert.NotNull(Image.Image);
+					// An item that is no file has no picture.
+					P.Call("DisplayThumbNail", Url);
+					Assert.Null(Image.Image);
 					foreach (ListViewItem L in P.ItemView.Items)
 						L.Selected = L.Text == "a.txt";
 					P.Click("ItemView_Enter");
@@ -154,6 +159,8 @@ namespace Personal_Data_Librarian.Tests
 						L.Selected = L.Text == "picture.png";
 					P.Click("FilterItemView_Enter");
 					Assert.NotNull(P.Get<PictureBox>("FilterImageBox").Image);
+					P.Call("DisplayFilterThumbNail", Url);
+					Assert.Null(P.Get<PictureBox>("FilterImageBox").Image);
 					foreach (ListViewItem L in Found.Items)
 						L.Selected = L.Text == "b.doc";
 					P.Click("FilterItemView_Enter");

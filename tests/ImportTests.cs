@@ -67,6 +67,17 @@ namespace Personal_Data_Librarian.Tests
 					foreach (string Attribute in new[] { "Creation", "Access", "Modified" })
 						Assert.Contains(S, Pdl.Find(P.Attributes, Attribute, Written.Year.ToString(), Month(Written.Month), Month(Written.Day)).Items.Values.Cast<Item>());
 					Assert.Contains(S, Pdl.Find(P.Attributes, "Organized", DateTime.Now.Year.ToString(), Month(DateTime.Now.Month), Month(DateTime.Now.Day)).Items.Values.Cast<Item>());
+
+					// Added again after it changed, it leaves its old length and dates.
+					File.SetLastWriteTime(Small, new DateTime(2020, 1, 15));
+					P.Call("AddFile", Small, null);
+					File.WriteAllText(Small, new string('x', 50));
+					File.SetLastWriteTime(Small, new DateTime(2020, 3, 20));
+					P.Call("AddFile", Small, null);
+					Assert.Empty(Pdl.Find(P.Attributes, "Length", "      0-10").Items);
+					Assert.Equal(new[] { "small.txt" }, Pdl.Names(Pdl.Find(P.Attributes, "Length", "     11-100")));
+					Assert.Empty(Pdl.Find(P.Attributes, "Modified", "2020", " 1").Items);
+					Assert.Equal(new[] { "small.txt" }, Pdl.Names(Pdl.Find(P.Attributes, "Modified", "2020", " 3", "20")));
 				}
 			});
 		}
@@ -111,7 +122,8 @@ namespace Personal_Data_Librarian.Tests
 		static DataObject Url(string Url)
 		{
 			DataObject Data = new DataObject();
-			Data.SetData("UniformResourceLocator", new MemoryStream(System.Text.Encoding.ASCII.GetBytes(Url)));
+			// A browser's link is null-terminated.
+			Data.SetData("UniformResourceLocator", new MemoryStream(System.Text.Encoding.ASCII.GetBytes(Url + "\0")));
 			return Data;
 		}
 

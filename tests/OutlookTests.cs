@@ -65,14 +65,22 @@ namespace Personal_Data_Librarian.Tests
 		}
 
 		[Theory]
-		[InlineData("LoadInboxMenuItem_Click", "Inbox")]
-		[InlineData("LoadOutboxMenuItem_Click", "Sent Items")]
-		public void TheInboxAndSentItemsImportsStopAtMonosRelease(string Handler, string Folder)
+		[InlineData("LoadInboxMenuItem_Click", "Inbox", false)]
+		[InlineData("LoadOutboxMenuItem_Click", "Sent Items", false)]
+		[InlineData("LoadOutboxMenuItem_Click", "Sent Items", true)]
+		public void TheInboxAndSentItemsImportsStopAtMonosRelease(string Handler, string Folder, bool FirstTryFails)
 		{
 			Pdl.Run(() =>
 			{
 				using (Pdl P = Pdl.Start())
 				{
+					if (FirstTryFails)
+					{
+						// An Outlook without a profile fails: the import tries again with a new Outlook.
+						Environment.SetEnvironmentVariable("PDL_OUTLOOK_STORE", null);
+						P.Set("Outlook", new Outlook.ApplicationClass());
+						Environment.SetEnvironmentVariable("PDL_OUTLOOK_STORE", Store);
+					}
 					Func<string> Shown = Pdl.Modal("OK");
 					P.Click(Handler);
 					Assert.Contains("Unable to invoke Outlook", Shown());

@@ -100,6 +100,10 @@ namespace Personal_Data_Librarian.Tests
 						P.Click("button4_Click");
 						Assert.Single(Outlook.Items);
 						P.Click("SaveMenuItem_Click");
+						System.Xml.XmlDocument Saved = new System.Xml.XmlDocument();
+						Saved.Load(Path.Combine(Pdl.Data, "PDL.xml"));
+						Assert.NotNull(Saved.SelectSingleNode("/PDL/WatchFolders/Folder"));
+						Assert.NotNull(Saved.SelectSingleNode("/PDL/OutlookFolders/Folder"));
 					}
 					using (Pdl P = Pdl.Start(false))
 					{

@@ -438,12 +438,12 @@ namespace Personal_Data_Librarian
 						//add Outlook items in the folder to the PDL
 						foreach(object o in mailFolder.Items)
 						{
-							AddOutlookItem(mailFolder, o, null);		
+							AddOutlookItem(mailFolder, o, outboxMailChild);		
 							Marshal.ReleaseComObject(o);
 						}
 						foreach(object o in mailFolder.Folders)
 						{
-							AddOutlookItem(mailFolder, o, null);		
+							AddOutlookItem(mailFolder, o, outboxMailChild);		
 							Marshal.ReleaseComObject(o);
 						}
 					}

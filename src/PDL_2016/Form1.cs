@@ -414,6 +414,11 @@ namespace Personal_Data_Librarian
             switch (TabControl.SelectedTab.Text)
             {
                 case "Categorize":
+                    if (SelectedCategory == null)
+                    {
+                        Sc.Dispose();
+                        break;
+                    }
                     GetColumns(ItemView, SelectedCategory);
                     Sc.ShowColumns = SelectedCategory.Columns;
                     CategorizeHelpView.Lines = "Select Columns opens a dialog box for managing the attribute columns in the Items Pane.\n\nSelect and attribute column for the Items Pane by selecting an Attribute in the Hide box and clicking ADD. \n\nRemove attributes from the Show box by selecting the attribute and clicking Remove.\n\nDouble clicking on an attribute moves it from Hide Box to Show Box and vice-versa.\n\nThe order Attributes are shown in columns is controlled by the Up (Left) and Down(Right) buttons.  Selects an attribute use the buttons to get the desired column order.\n\nColumns in the Items pane have headings like Name, Received, From, and Extension. A single click on a column heading sorts the order from ascending to descending and vice-versa.\n\nColumn order is temporarily changed by dragging the column to the desired position.\n\nColumn widths are changed by dragging the edge left or right.".Split('\n');

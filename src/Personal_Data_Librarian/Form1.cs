@@ -502,7 +502,7 @@ namespace Personal_Data_Librarian
 					else if (e.Data.GetDataPresent("UniformResourceLocator"))
 					{
 						MemoryStream Stream = (MemoryStream)e.Data.GetData("UniformResourceLocator");
-						string StreamName = System.Text.Encoding.ASCII.GetString(Stream.ToArray());
+						string StreamName = System.Text.Encoding.ASCII.GetString(Stream.ToArray()).Split('\0')[0];
 						AddURL(StreamName, TargetCategory);
 					}
 					NewToPDLCategory = RootTemporaryCategory.Goto("New to PDL");
@@ -668,7 +668,7 @@ namespace Personal_Data_Librarian
 						ImageBox.Image = null;
 					}
 					IgnoreSelection = true;
-					SelectCategory(ClickedCategory, "Categories");
+					SelectCategory(ClickedCategory.ParentCategory, "Categories");
 					IgnoreSelection = false;
 				}
 				if (ClickedCategory == ClickedCategory.ParentCategory.SubCategory)

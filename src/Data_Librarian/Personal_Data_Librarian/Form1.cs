@@ -799,6 +799,11 @@ namespace Personal_Data_Librarian
                     }
 	            }   
 	        }
+	      else if(FilterImageBox.Image != null)
+	        {
+	          FilterImageBox.Image.Dispose();
+	          FilterImageBox.Image = null;
+	        }
 	    }
 	    
 	    private void StandardView_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)

@@ -72,6 +72,7 @@ namespace Personal_Data_Librarian
                     XMLWriter.WriteAttributeString("Name", this.WatchFolders.Items[i].Text);
                 XMLWriter.WriteEndElement();
             }
+            XMLWriter.WriteEndElement();
 
             XMLWriter.WriteStartElement("OutlookFolders");
             for(int i = 0; i < this.OutlookFolders.Items.Count; ++i)
@@ -536,6 +537,11 @@ namespace Personal_Data_Librarian
                         this.ImageBox.Image = null;
                     }
                 }
+            }
+            else if(this.ImageBox.Image != null)
+            {
+                this.ImageBox.Image.Dispose();
+                this.ImageBox.Image = null;
             }
         }
 

@@ -235,8 +235,11 @@ namespace Personal_Data_Librarian
 			{
 				C0 = C.SubCategory;
 				for ( ; C0 != null; C0 = C0.SiblingCategory )
+				{
 					if ( C0.Items.ContainsKey(ThisItem.Number) )
 						C0.Items.Remove(ThisItem.Number);
+					RemoveCategoryItems(C0.SubCategory,ThisItem);
+				}
 			}
 
 			if ( (C0 = C.Goto(When.Year.ToString())) == null )
@@ -354,14 +357,14 @@ namespace Personal_Data_Librarian
 
 				SetStandardCategoryText(T,"Type","The item type","File","A file");
 
-				SetStandardCategoryLength(T,"Length",FI.Length,Changed);
+				SetStandardCategoryLength(T,"Length",FI.Length,!Changed);
 				SetStandardCategoryText(T,"Path","The path of the item",FI.DirectoryName,FI.DirectoryName);
 				SetStandardCategoryText(T,"Extension","The extension of the item",FI.Extension.ToLower(),FI.Extension.ToLower());
 
-				SetStandardCategoryTime(T,"Creation","The date the item was created",FI.CreationTime,Changed);
-				SetStandardCategoryTime(T,"Access","The date the item was last accessed",FI.LastAccessTime,Changed);
-				SetStandardCategoryTime(T,"Modified","The date the item was last modified",FI.LastWriteTime,Changed);
-				SetStandardCategoryTime(T,"Organized","The date the item was last entered into Personal Data Librarian",DateTime.Now,Changed);
+				SetStandardCategoryTime(T,"Creation","The date the item was created",FI.CreationTime,!Changed);
+				SetStandardCategoryTime(T,"Access","The date the item was last accessed",FI.LastAccessTime,!Changed);
+				SetStandardCategoryTime(T,"Modified","The date the item was last modified",FI.LastWriteTime,!Changed);
+				SetStandardCategoryTime(T,"Organized","The date the item was last entered into Personal Data Librarian",DateTime.Now,!Changed);
 
 				Category CCC;
 
@@ -818,7 +821,7 @@ namespace Personal_Data_Librarian
 			else if ( E.Data.GetDataPresent("UniformResourceLocator") )
 			{
 				MemoryStream MS = (MemoryStream)E.Data.GetData("UniformResourceLocator");
-				Url = System.Text.Encoding.ASCII.GetString(MS.ToArray());
+				Url = System.Text.Encoding.ASCII.GetString(MS.ToArray()).Split('\0')[0];
 				AddURL(Url,null);
 			}
 
