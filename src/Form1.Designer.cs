@@ -18,7 +18,7 @@ namespace Personal_Data_Librarian {
 			this.TabControl = new System.Windows.Forms.TabControl();
 			this.OrganizeTabPage = new System.Windows.Forms.TabPage();
 			this.OrganizeTabSplitter = new System.Windows.Forms.Splitter();
-			this.groupBox2 = new System.Windows.Forms.GroupBox();
+			this.ItemBox = new System.Windows.Forms.GroupBox();
 			this.CategorizeNotesThumbnailBox = new System.Windows.Forms.GroupBox();
 			this.ImageBox = new System.Windows.Forms.PictureBox();
 			this.NotesSplitter = new System.Windows.Forms.Splitter();
@@ -34,7 +34,7 @@ namespace Personal_Data_Librarian {
 			this.ColumnsMenuItem = new System.Windows.Forms.MenuItem();
 			this.OrganizeGroupBox = new System.Windows.Forms.GroupBox();
 			this.OrganizeCategorySplitter = new System.Windows.Forms.Splitter();
-			this.groupBox8 = new System.Windows.Forms.GroupBox();
+			this.UserBox = new System.Windows.Forms.GroupBox();
 			this.UserView = new System.Windows.Forms.TreeView();
 			this.UserContextMenu = new System.Windows.Forms.ContextMenu();
 			this.UserNewMenuItem = new System.Windows.Forms.MenuItem();
@@ -55,7 +55,7 @@ namespace Personal_Data_Librarian {
 			this.StandardRefreshMenuItem = new System.Windows.Forms.MenuItem();
 			this.FilterTabPage = new System.Windows.Forms.TabPage();
 			this.FilterTabSplitter = new System.Windows.Forms.Splitter();
-			this.groupBox5 = new System.Windows.Forms.GroupBox();
+			this.FilterItemBox = new System.Windows.Forms.GroupBox();
 			this.FindNotesThumbnailBox = new System.Windows.Forms.GroupBox();
 			this.FilterImageBox = new System.Windows.Forms.PictureBox();
 			this.FilterNotesSplitter = new System.Windows.Forms.Splitter();
@@ -67,19 +67,19 @@ namespace Personal_Data_Librarian {
 			this.FilterItemView = new System.Windows.Forms.ListView();
 			this.FilterGroupBox = new System.Windows.Forms.GroupBox();
 			this.FilterCategorySplitter = new System.Windows.Forms.Splitter();
-			this.groupBox6 = new System.Windows.Forms.GroupBox();
+			this.FilterUserBox = new System.Windows.Forms.GroupBox();
 			this.FilterUserView = new System.Windows.Forms.TreeView();
 			this.FilterStandardBox = new System.Windows.Forms.GroupBox();
 			this.FilterStandardView = new System.Windows.Forms.TreeView();
 			this.WatchTabPage = new System.Windows.Forms.TabPage();
 			this.OutlookFolders = new System.Windows.Forms.ListView();
-			this.button3 = new System.Windows.Forms.Button();
-			this.button4 = new System.Windows.Forms.Button();
-			this.label2 = new System.Windows.Forms.Label();
+			this.AddOutlookFolderButton = new System.Windows.Forms.Button();
+			this.RemoveOutlookFolderButton = new System.Windows.Forms.Button();
+			this.OutlookFoldersLabel = new System.Windows.Forms.Label();
 			this.WatchFolders = new System.Windows.Forms.ListView();
-			this.button2 = new System.Windows.Forms.Button();
-			this.button1 = new System.Windows.Forms.Button();
-			this.label1 = new System.Windows.Forms.Label();
+			this.AddWatchFolderButton = new System.Windows.Forms.Button();
+			this.RemoveWatchFolderButton = new System.Windows.Forms.Button();
+			this.FileFoldersLabel = new System.Windows.Forms.Label();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
@@ -87,41 +87,41 @@ namespace Personal_Data_Librarian {
 			this.SaveMenuItem = new System.Windows.Forms.MenuItem();
 			this.ExitMenuItem = new System.Windows.Forms.MenuItem();
 			this.QuitMenuItem = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.ImportMenu = new System.Windows.Forms.MenuItem();
 			this.ImportFileMenuItem = new System.Windows.Forms.MenuItem();
-			this.MenuItem = new System.Windows.Forms.MenuItem();
+			this.ImportFolderMenuItem = new System.Windows.Forms.MenuItem();
 			this.ImportOutlookMenuItem = new System.Windows.Forms.MenuItem();
 			this.LoadInboxMenuItem = new System.Windows.Forms.MenuItem();
 			this.LoadOutboxMenuItem = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
+			this.ActionsMenu = new System.Windows.Forms.MenuItem();
 			this.RemoveAttributesMenuItem = new System.Windows.Forms.MenuItem();
 			this.RemoveCategoriesMenuItem = new System.Windows.Forms.MenuItem();
 			this.NewCategoryMenuItem = new System.Windows.Forms.MenuItem();
 			this.SettingsMenu = new System.Windows.Forms.MenuItem();
 			this.AutoloadMenuItem = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
-			this.menuItem6 = new System.Windows.Forms.MenuItem();
+			this.HelpMenu = new System.Windows.Forms.MenuItem();
+			this.AboutMenuItem = new System.Windows.Forms.MenuItem();
 			this.ClearCheckmarks = new System.Windows.Forms.Button();
 			this.ImportFolderButton = new System.Windows.Forms.Button();
 			this.ImportOutlookFolderButton = new System.Windows.Forms.Button();
 			this.ImportFilesButton = new System.Windows.Forms.Button();
 			this.ModeLabel = new System.Windows.Forms.Label();
-			this.button5 = new System.Windows.Forms.Button();
-			this.menuItem3 = new System.Windows.Forms.MenuItem();
+			this.ImportWatchedFoldersButton = new System.Windows.Forms.Button();
+			this.ResetWindowsMenuItem = new System.Windows.Forms.MenuItem();
 			this.TabControl.SuspendLayout();
 			this.OrganizeTabPage.SuspendLayout();
-			this.groupBox2.SuspendLayout();
+			this.ItemBox.SuspendLayout();
 			this.CategorizeNotesThumbnailBox.SuspendLayout();
 			this.CategorizeHelpNotesBox.SuspendLayout();
 			this.OrganizeGroupBox.SuspendLayout();
-			this.groupBox8.SuspendLayout();
+			this.UserBox.SuspendLayout();
 			this.StandardBox.SuspendLayout();
 			this.FilterTabPage.SuspendLayout();
-			this.groupBox5.SuspendLayout();
+			this.FilterItemBox.SuspendLayout();
 			this.FindNotesThumbnailBox.SuspendLayout();
 			this.FindHelpNotesBox.SuspendLayout();
 			this.FilterGroupBox.SuspendLayout();
-			this.groupBox6.SuspendLayout();
+			this.FilterUserBox.SuspendLayout();
 			this.FilterStandardBox.SuspendLayout();
 			this.WatchTabPage.SuspendLayout();
 			this.SuspendLayout();
@@ -142,7 +142,7 @@ namespace Personal_Data_Librarian {
 			// OrganizeTabPage
 			// 
 			this.OrganizeTabPage.Controls.Add(this.OrganizeTabSplitter);
-			this.OrganizeTabPage.Controls.Add(this.groupBox2);
+			this.OrganizeTabPage.Controls.Add(this.ItemBox);
 			this.OrganizeTabPage.Controls.Add(this.OrganizeGroupBox);
 			this.OrganizeTabPage.Location = new System.Drawing.Point(4, 22);
 			this.OrganizeTabPage.Name = "OrganizeTabPage";
@@ -159,18 +159,18 @@ namespace Personal_Data_Librarian {
 			this.OrganizeTabSplitter.TabStop = false;
 			this.OrganizeTabSplitter.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.OrganizeTabSplitter_SplitterMoved);
 			// 
-			// groupBox2
+			// ItemBox
 			// 
-			this.groupBox2.Controls.Add(this.CategorizeNotesThumbnailBox);
-			this.groupBox2.Controls.Add(this.OrganizeItemSplitter);
-			this.groupBox2.Controls.Add(this.ItemView);
-			this.groupBox2.Dock = System.Windows.Forms.DockStyle.Right;
-			this.groupBox2.Location = new System.Drawing.Point(224, 0);
-			this.groupBox2.Name = "groupBox2";
-			this.groupBox2.Size = new System.Drawing.Size(560, 462);
-			this.groupBox2.TabIndex = 16;
-			this.groupBox2.TabStop = false;
-			this.groupBox2.Text = "Items";
+			this.ItemBox.Controls.Add(this.CategorizeNotesThumbnailBox);
+			this.ItemBox.Controls.Add(this.OrganizeItemSplitter);
+			this.ItemBox.Controls.Add(this.ItemView);
+			this.ItemBox.Dock = System.Windows.Forms.DockStyle.Right;
+			this.ItemBox.Location = new System.Drawing.Point(224, 0);
+			this.ItemBox.Name = "ItemBox";
+			this.ItemBox.Size = new System.Drawing.Size(560, 462);
+			this.ItemBox.TabIndex = 16;
+			this.ItemBox.TabStop = false;
+			this.ItemBox.Text = "Items";
 			// 
 			// CategorizeNotesThumbnailBox
 			// 
@@ -319,7 +319,7 @@ namespace Personal_Data_Librarian {
 			// OrganizeGroupBox
 			// 
 			this.OrganizeGroupBox.Controls.Add(this.OrganizeCategorySplitter);
-			this.OrganizeGroupBox.Controls.Add(this.groupBox8);
+			this.OrganizeGroupBox.Controls.Add(this.UserBox);
 			this.OrganizeGroupBox.Controls.Add(this.StandardBox);
 			this.OrganizeGroupBox.Dock = System.Windows.Forms.DockStyle.Left;
 			this.OrganizeGroupBox.Location = new System.Drawing.Point(0, 0);
@@ -339,16 +339,16 @@ namespace Personal_Data_Librarian {
 			this.OrganizeCategorySplitter.TabStop = false;
 			this.OrganizeCategorySplitter.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.OrganizeCategorySplitter_SplitterMoved);
 			// 
-			// groupBox8
+			// UserBox
 			// 
-			this.groupBox8.Controls.Add(this.UserView);
-			this.groupBox8.Dock = System.Windows.Forms.DockStyle.Right;
-			this.groupBox8.Location = new System.Drawing.Point(3, 237);
-			this.groupBox8.Name = "groupBox8";
-			this.groupBox8.Size = new System.Drawing.Size(218, 222);
-			this.groupBox8.TabIndex = 11;
-			this.groupBox8.TabStop = false;
-			this.groupBox8.Text = "Categories";
+			this.UserBox.Controls.Add(this.UserView);
+			this.UserBox.Dock = System.Windows.Forms.DockStyle.Right;
+			this.UserBox.Location = new System.Drawing.Point(3, 237);
+			this.UserBox.Name = "UserBox";
+			this.UserBox.Size = new System.Drawing.Size(218, 222);
+			this.UserBox.TabIndex = 11;
+			this.UserBox.TabStop = false;
+			this.UserBox.Text = "Categories";
 			// 
 			// UserView
 			// 
@@ -513,7 +513,7 @@ namespace Personal_Data_Librarian {
 			// FilterTabPage
 			// 
 			this.FilterTabPage.Controls.Add(this.FilterTabSplitter);
-			this.FilterTabPage.Controls.Add(this.groupBox5);
+			this.FilterTabPage.Controls.Add(this.FilterItemBox);
 			this.FilterTabPage.Controls.Add(this.FilterGroupBox);
 			this.FilterTabPage.Location = new System.Drawing.Point(4, 22);
 			this.FilterTabPage.Name = "FilterTabPage";
@@ -530,18 +530,18 @@ namespace Personal_Data_Librarian {
 			this.FilterTabSplitter.TabStop = false;
 			this.FilterTabSplitter.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.FilterTabSplitter_SplitterMoved);
 			// 
-			// groupBox5
+			// FilterItemBox
 			// 
-			this.groupBox5.Controls.Add(this.FindNotesThumbnailBox);
-			this.groupBox5.Controls.Add(this.FilterItemSplitter);
-			this.groupBox5.Controls.Add(this.FilterItemView);
-			this.groupBox5.Dock = System.Windows.Forms.DockStyle.Right;
-			this.groupBox5.Location = new System.Drawing.Point(224, 0);
-			this.groupBox5.Name = "groupBox5";
-			this.groupBox5.Size = new System.Drawing.Size(560, 462);
-			this.groupBox5.TabIndex = 27;
-			this.groupBox5.TabStop = false;
-			this.groupBox5.Text = "Items";
+			this.FilterItemBox.Controls.Add(this.FindNotesThumbnailBox);
+			this.FilterItemBox.Controls.Add(this.FilterItemSplitter);
+			this.FilterItemBox.Controls.Add(this.FilterItemView);
+			this.FilterItemBox.Dock = System.Windows.Forms.DockStyle.Right;
+			this.FilterItemBox.Location = new System.Drawing.Point(224, 0);
+			this.FilterItemBox.Name = "FilterItemBox";
+			this.FilterItemBox.Size = new System.Drawing.Size(560, 462);
+			this.FilterItemBox.TabIndex = 27;
+			this.FilterItemBox.TabStop = false;
+			this.FilterItemBox.Text = "Items";
 			// 
 			// FindNotesThumbnailBox
 			// 
@@ -662,7 +662,7 @@ namespace Personal_Data_Librarian {
 			// FilterGroupBox
 			// 
 			this.FilterGroupBox.Controls.Add(this.FilterCategorySplitter);
-			this.FilterGroupBox.Controls.Add(this.groupBox6);
+			this.FilterGroupBox.Controls.Add(this.FilterUserBox);
 			this.FilterGroupBox.Controls.Add(this.FilterStandardBox);
 			this.FilterGroupBox.Dock = System.Windows.Forms.DockStyle.Left;
 			this.FilterGroupBox.Location = new System.Drawing.Point(0, 0);
@@ -681,16 +681,16 @@ namespace Personal_Data_Librarian {
 			this.FilterCategorySplitter.TabStop = false;
 			this.FilterCategorySplitter.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.FilterCategorySplitter_SplitterMoved);
 			// 
-			// groupBox6
+			// FilterUserBox
 			// 
-			this.groupBox6.Controls.Add(this.FilterUserView);
-			this.groupBox6.Dock = System.Windows.Forms.DockStyle.Right;
-			this.groupBox6.Location = new System.Drawing.Point(3, 238);
-			this.groupBox6.Name = "groupBox6";
-			this.groupBox6.Size = new System.Drawing.Size(218, 221);
-			this.groupBox6.TabIndex = 20;
-			this.groupBox6.TabStop = false;
-			this.groupBox6.Text = "Categories";
+			this.FilterUserBox.Controls.Add(this.FilterUserView);
+			this.FilterUserBox.Dock = System.Windows.Forms.DockStyle.Right;
+			this.FilterUserBox.Location = new System.Drawing.Point(3, 238);
+			this.FilterUserBox.Name = "FilterUserBox";
+			this.FilterUserBox.Size = new System.Drawing.Size(218, 221);
+			this.FilterUserBox.TabIndex = 20;
+			this.FilterUserBox.TabStop = false;
+			this.FilterUserBox.Text = "Categories";
 			// 
 			// FilterUserView
 			// 
@@ -744,13 +744,13 @@ namespace Personal_Data_Librarian {
 			// WatchTabPage
 			// 
 			this.WatchTabPage.Controls.Add(this.OutlookFolders);
-			this.WatchTabPage.Controls.Add(this.button3);
-			this.WatchTabPage.Controls.Add(this.button4);
-			this.WatchTabPage.Controls.Add(this.label2);
+			this.WatchTabPage.Controls.Add(this.AddOutlookFolderButton);
+			this.WatchTabPage.Controls.Add(this.RemoveOutlookFolderButton);
+			this.WatchTabPage.Controls.Add(this.OutlookFoldersLabel);
 			this.WatchTabPage.Controls.Add(this.WatchFolders);
-			this.WatchTabPage.Controls.Add(this.button2);
-			this.WatchTabPage.Controls.Add(this.button1);
-			this.WatchTabPage.Controls.Add(this.label1);
+			this.WatchTabPage.Controls.Add(this.AddWatchFolderButton);
+			this.WatchTabPage.Controls.Add(this.RemoveWatchFolderButton);
+			this.WatchTabPage.Controls.Add(this.FileFoldersLabel);
 			this.WatchTabPage.Location = new System.Drawing.Point(4, 22);
 			this.WatchTabPage.Name = "WatchTabPage";
 			this.WatchTabPage.Size = new System.Drawing.Size(784, 462);
@@ -766,28 +766,28 @@ namespace Personal_Data_Librarian {
 			this.OutlookFolders.TabIndex = 8;
 			this.OutlookFolders.View = System.Windows.Forms.View.List;
 			// 
-			// button3
+			// AddOutlookFolderButton
 			// 
-			this.button3.Location = new System.Drawing.Point(616, 280);
-			this.button3.Name = "button3";
-			this.button3.TabIndex = 7;
-			this.button3.Text = "Add";
-			this.button3.Click += new System.EventHandler(this.button3_Click);
+			this.AddOutlookFolderButton.Location = new System.Drawing.Point(616, 280);
+			this.AddOutlookFolderButton.Name = "AddOutlookFolderButton";
+			this.AddOutlookFolderButton.TabIndex = 7;
+			this.AddOutlookFolderButton.Text = "Add";
+			this.AddOutlookFolderButton.Click += new System.EventHandler(this.AddOutlookFolderButton_Click);
 			// 
-			// button4
+			// RemoveOutlookFolderButton
 			// 
-			this.button4.Location = new System.Drawing.Point(536, 280);
-			this.button4.Name = "button4";
-			this.button4.TabIndex = 6;
-			this.button4.Text = "Remove";
-			this.button4.Click += new System.EventHandler(this.button4_Click);
+			this.RemoveOutlookFolderButton.Location = new System.Drawing.Point(536, 280);
+			this.RemoveOutlookFolderButton.Name = "RemoveOutlookFolderButton";
+			this.RemoveOutlookFolderButton.TabIndex = 6;
+			this.RemoveOutlookFolderButton.Text = "Remove";
+			this.RemoveOutlookFolderButton.Click += new System.EventHandler(this.RemoveOutlookFolderButton_Click);
 			// 
-			// label2
+			// OutlookFoldersLabel
 			// 
-			this.label2.Location = new System.Drawing.Point(360, 8);
-			this.label2.Name = "label2";
-			this.label2.TabIndex = 5;
-			this.label2.Text = "Outlook Folders";
+			this.OutlookFoldersLabel.Location = new System.Drawing.Point(360, 8);
+			this.OutlookFoldersLabel.Name = "OutlookFoldersLabel";
+			this.OutlookFoldersLabel.TabIndex = 5;
+			this.OutlookFoldersLabel.Text = "Outlook Folders";
 			// 
 			// WatchFolders
 			// 
@@ -798,28 +798,28 @@ namespace Personal_Data_Librarian {
 			this.WatchFolders.TabIndex = 4;
 			this.WatchFolders.View = System.Windows.Forms.View.List;
 			// 
-			// button2
+			// AddWatchFolderButton
 			// 
-			this.button2.Location = new System.Drawing.Point(264, 280);
-			this.button2.Name = "button2";
-			this.button2.TabIndex = 3;
-			this.button2.Text = "Add";
-			this.button2.Click += new System.EventHandler(this.button2_Click);
+			this.AddWatchFolderButton.Location = new System.Drawing.Point(264, 280);
+			this.AddWatchFolderButton.Name = "AddWatchFolderButton";
+			this.AddWatchFolderButton.TabIndex = 3;
+			this.AddWatchFolderButton.Text = "Add";
+			this.AddWatchFolderButton.Click += new System.EventHandler(this.AddWatchFolderButton_Click);
 			// 
-			// button1
+			// RemoveWatchFolderButton
 			// 
-			this.button1.Location = new System.Drawing.Point(184, 280);
-			this.button1.Name = "button1";
-			this.button1.TabIndex = 2;
-			this.button1.Text = "Remove";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.RemoveWatchFolderButton.Location = new System.Drawing.Point(184, 280);
+			this.RemoveWatchFolderButton.Name = "RemoveWatchFolderButton";
+			this.RemoveWatchFolderButton.TabIndex = 2;
+			this.RemoveWatchFolderButton.Text = "Remove";
+			this.RemoveWatchFolderButton.Click += new System.EventHandler(this.RemoveWatchFolderButton_Click);
 			// 
-			// label1
+			// FileFoldersLabel
 			// 
-			this.label1.Location = new System.Drawing.Point(8, 8);
-			this.label1.Name = "label1";
-			this.label1.TabIndex = 1;
-			this.label1.Text = "File Folders";
+			this.FileFoldersLabel.Location = new System.Drawing.Point(8, 8);
+			this.FileFoldersLabel.Name = "FileFoldersLabel";
+			this.FileFoldersLabel.TabIndex = 1;
+			this.FileFoldersLabel.Text = "File Folders";
 			// 
 			// columnHeader1
 			// 
@@ -835,10 +835,10 @@ namespace Personal_Data_Librarian {
 			// 
 			this.mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					  this.FileMenu,
-																					  this.menuItem2,
-																					  this.menuItem1,
+																					  this.ImportMenu,
+																					  this.ActionsMenu,
 																					  this.SettingsMenu,
-																					  this.menuItem5});
+																					  this.HelpMenu});
 			// 
 			// FileMenu
 			// 
@@ -868,17 +868,17 @@ namespace Personal_Data_Librarian {
 			this.QuitMenuItem.Text = "&Quit";
 			this.QuitMenuItem.Click += new System.EventHandler(this.QuitMenuItem_Click);
 			// 
-			// menuItem2
+			// ImportMenu
 			// 
-			this.menuItem2.Index = 1;
-			this.menuItem2.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.ImportMenu.Index = 1;
+			this.ImportMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					  this.ImportFileMenuItem,
-																					  this.MenuItem,
+																					  this.ImportFolderMenuItem,
 																					  this.ImportOutlookMenuItem,
 																					  this.LoadInboxMenuItem,
 																					  this.LoadOutboxMenuItem});
-			this.menuItem2.Text = "&Import";
-			this.menuItem2.Popup += new System.EventHandler(this.menuItem2_Popup);
+			this.ImportMenu.Text = "&Import";
+			this.ImportMenu.Popup += new System.EventHandler(this.ImportMenu_Popup);
 			// 
 			// ImportFileMenuItem
 			// 
@@ -886,11 +886,11 @@ namespace Personal_Data_Librarian {
 			this.ImportFileMenuItem.Text = "&Files";
 			this.ImportFileMenuItem.Click += new System.EventHandler(this.ImportFileMenuItem_Click);
 			// 
-			// MenuItem
+			// ImportFolderMenuItem
 			// 
-			this.MenuItem.Index = 1;
-			this.MenuItem.Text = "File Fo&lder";
-			this.MenuItem.Click += new System.EventHandler(this.MenuItem_Click);
+			this.ImportFolderMenuItem.Index = 1;
+			this.ImportFolderMenuItem.Text = "File Fo&lder";
+			this.ImportFolderMenuItem.Click += new System.EventHandler(this.ImportFolderMenuItem_Click);
 			// 
 			// ImportOutlookMenuItem
 			// 
@@ -910,15 +910,15 @@ namespace Personal_Data_Librarian {
 			this.LoadOutboxMenuItem.Text = "Outlook &Sent Items";
 			this.LoadOutboxMenuItem.Click += new System.EventHandler(this.LoadOutboxMenuItem_Click);
 			// 
-			// menuItem1
+			// ActionsMenu
 			// 
-			this.menuItem1.Index = 2;
-			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+			this.ActionsMenu.Index = 2;
+			this.ActionsMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					  this.RemoveAttributesMenuItem,
 																					  this.RemoveCategoriesMenuItem,
 																					  this.NewCategoryMenuItem});
-			this.menuItem1.Text = "&Actions";
-			this.menuItem1.Popup += new System.EventHandler(this.menuItem1_Popup);
+			this.ActionsMenu.Text = "&Actions";
+			this.ActionsMenu.Popup += new System.EventHandler(this.ActionsMenu_Popup);
 			// 
 			// RemoveAttributesMenuItem
 			// 
@@ -943,7 +943,7 @@ namespace Personal_Data_Librarian {
 			this.SettingsMenu.Index = 3;
 			this.SettingsMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																						 this.AutoloadMenuItem,
-																						 this.menuItem3});
+																						 this.ResetWindowsMenuItem});
 			this.SettingsMenu.Text = "&Settings";
 			// 
 			// AutoloadMenuItem
@@ -952,18 +952,18 @@ namespace Personal_Data_Librarian {
 			this.AutoloadMenuItem.Text = "&Autoload My Documents";
 			this.AutoloadMenuItem.Click += new System.EventHandler(this.AutoloadMenuItem_Click);
 			// 
-			// menuItem5
+			// HelpMenu
 			// 
-			this.menuItem5.Index = 4;
-			this.menuItem5.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					  this.menuItem6});
-			this.menuItem5.Text = "&Help";
+			this.HelpMenu.Index = 4;
+			this.HelpMenu.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					  this.AboutMenuItem});
+			this.HelpMenu.Text = "&Help";
 			// 
-			// menuItem6
+			// AboutMenuItem
 			// 
-			this.menuItem6.Index = 0;
-			this.menuItem6.Text = "&About Personal Data Librarian";
-			this.menuItem6.Click += new System.EventHandler(this.menuItem6_Click);
+			this.AboutMenuItem.Index = 0;
+			this.AboutMenuItem.Text = "&About Personal Data Librarian";
+			this.AboutMenuItem.Click += new System.EventHandler(this.AboutMenuItem_Click);
 			// 
 			// ClearCheckmarks
 			// 
@@ -1012,26 +1012,26 @@ namespace Personal_Data_Librarian {
 			this.ModeLabel.Text = "Categorize";
 			this.ModeLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// button5
+			// ImportWatchedFoldersButton
 			// 
-			this.button5.Location = new System.Drawing.Point(624, 24);
-			this.button5.Name = "button5";
-			this.button5.Size = new System.Drawing.Size(136, 23);
-			this.button5.TabIndex = 9;
-			this.button5.Text = "Import Watched Folders";
-			this.button5.Click += new System.EventHandler(this.button5_Click);
+			this.ImportWatchedFoldersButton.Location = new System.Drawing.Point(624, 24);
+			this.ImportWatchedFoldersButton.Name = "ImportWatchedFoldersButton";
+			this.ImportWatchedFoldersButton.Size = new System.Drawing.Size(136, 23);
+			this.ImportWatchedFoldersButton.TabIndex = 9;
+			this.ImportWatchedFoldersButton.Text = "Import Watched Folders";
+			this.ImportWatchedFoldersButton.Click += new System.EventHandler(this.ImportWatchedFoldersButton_Click);
 			// 
-			// menuItem3
+			// ResetWindowsMenuItem
 			// 
-			this.menuItem3.Index = 1;
-			this.menuItem3.Text = "&Reset Windows";
-			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+			this.ResetWindowsMenuItem.Index = 1;
+			this.ResetWindowsMenuItem.Text = "&Reset Windows";
+			this.ResetWindowsMenuItem.Click += new System.EventHandler(this.ResetWindowsMenuItem_Click);
 			// 
 			// Form1
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(808, 525);
-			this.Controls.Add(this.button5);
+			this.Controls.Add(this.ImportWatchedFoldersButton);
 			this.Controls.Add(this.ModeLabel);
 			this.Controls.Add(this.ImportFilesButton);
 			this.Controls.Add(this.ImportOutlookFolderButton);
@@ -1048,18 +1048,18 @@ namespace Personal_Data_Librarian {
 			this.Activated += new System.EventHandler(this.Form1_Activated);
 			this.TabControl.ResumeLayout(false);
 			this.OrganizeTabPage.ResumeLayout(false);
-			this.groupBox2.ResumeLayout(false);
+			this.ItemBox.ResumeLayout(false);
 			this.CategorizeNotesThumbnailBox.ResumeLayout(false);
 			this.CategorizeHelpNotesBox.ResumeLayout(false);
 			this.OrganizeGroupBox.ResumeLayout(false);
-			this.groupBox8.ResumeLayout(false);
+			this.UserBox.ResumeLayout(false);
 			this.StandardBox.ResumeLayout(false);
 			this.FilterTabPage.ResumeLayout(false);
-			this.groupBox5.ResumeLayout(false);
+			this.FilterItemBox.ResumeLayout(false);
 			this.FindNotesThumbnailBox.ResumeLayout(false);
 			this.FindHelpNotesBox.ResumeLayout(false);
 			this.FilterGroupBox.ResumeLayout(false);
-			this.groupBox6.ResumeLayout(false);
+			this.FilterUserBox.ResumeLayout(false);
 			this.FilterStandardBox.ResumeLayout(false);
 			this.WatchTabPage.ResumeLayout(false);
 			this.ResumeLayout(false);

@@ -602,7 +602,7 @@ namespace Personal_Data_Librarian
 	              LoadInboxMenuItem.Enabled = true;
 	              LoadOutboxMenuItem.Enabled = true;
 	              ImportFileMenuItem.Enabled = true;
-	              MenuItem.Enabled = true;
+	              ImportFolderMenuItem.Enabled = true;
 	              ImportOutlookMenuItem.Enabled = true;
 	              ClearCheckmarks.Enabled = false;
 	              NewCategoryMenuItem.Enabled = true;
@@ -629,7 +629,7 @@ namespace Personal_Data_Librarian
 	              LoadInboxMenuItem.Enabled = false;
 	              LoadOutboxMenuItem.Enabled= false;
 	              ImportFileMenuItem.Enabled = false;
-	              MenuItem.Enabled= false;
+	              ImportFolderMenuItem.Enabled= false;
 	              ImportOutlookMenuItem.Enabled= false;
 	              ClearCheckmarks.Enabled = true;
 	              NewCategoryMenuItem.Enabled= false;

@@ -18,7 +18,7 @@ namespace Personal_Data_Librarian
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
-        private void MenuItem_Click(object sender, System.EventArgs e)
+        private void ImportFolderMenuItem_Click(object sender, System.EventArgs e)
         {
             Dialog.ShowNewFolderButton = false;
             CategorizeHelpView.Lines = "Import File Folders Button or Command opens a dialog box for importing folders from My Computer, My Documents or My Network Places into the Items pane for categorization. \n\nThe PDL creates a main Files category. The imported folders and their subfolders will become categories/subcategories and retain their hierarchy. The categories/subcategories uses the names of the folders/subfolders.\n\nThe folders can be in a fixed disk drive, removable disk drive or any Network drive.\n\nThe user selects a folder and then clicks OK.\n\nFolders imported are associated with the two Temporary Attributes-Last Import and New to PDL.\n\nThe Last Import attribute contains all the items the user just imported. (In any folder or subfolder).\n\nNew to PDL attribute displays only items that are new to PDL. Items previously imported to the PDL are not displayed.\n\nThe PDL ensures there are no duplicate items.\n\nDouble click on Last Import or New to PDL to see the items for categorization or deletion. \n\nItems in the Items pane are associated with categories by selecting an individual item and clicking on the boxes next to categories.\n\nAll the items in the selected group become associated with all the checked categories.\n\nAll the items in a category are selected by right clicking on a category and using the \"Select All Items\" command or by simultaneously hitting the Ctrl and A keys.\n\nHold the ctrl key and individually select each item to select multiple non-contiguous items. ".Split('\n');
@@ -530,12 +530,12 @@ namespace Personal_Data_Librarian
             }
         }
 
-        private void menuItem2_Popup(object sender, System.EventArgs e)
+        private void ImportMenu_Popup(object sender, System.EventArgs e)
         {
             CategorizeHelpView.Lines = "Imports files into PDL\n\nFile Folder imports File Folders.  File folder /sub-folder names will become categories and sub-categories under the Files Category. The items can then be associated with other categories.\n\nOutlook Folder imports Outlook Folders. Outlook folders /sub-folder names become categories and sub-categories in PDL under the Outlook Category. The items can then be associated with other categories.\n\nOutlook Inbox creates a category called Inbox under the Outlook category and imports Inbox into the PDL in the Inbox sub-category.\n\nOutlook Sent Items creates a category called Sent under the Outlook category and imports Sent items into the PDL in the Sent sub-category.".Split('\n');
         }
 
-        private void menuItem1_Popup(object sender, System.EventArgs e)
+        private void ActionsMenu_Popup(object sender, System.EventArgs e)
         {
             CategorizeHelpView.Lines = "Remove Empty Attributes removes attributes associated with deleted items.\n\nRemove Empty Categories removes categories that have no items associated with them.\n\nNew Subcategory creates a New Sub-category under the selected category. The New Subcategory can be renamed".Split('\n');
         }
@@ -619,7 +619,7 @@ namespace Personal_Data_Librarian
             DocumentWatcher.EnableRaisingEvents = WatchMyDocuments;
         }
 
-        private void menuItem3_Click(object sender, System.EventArgs e) {
+        private void ResetWindowsMenuItem_Click(object sender, System.EventArgs e) {
             ClientSize = new Size(ClientSizeWidth, ClientSizeHeight);
             OrganizeGroupBox.Width = OrganizeGroupBoxCurrentWidth = OrganizeGroupBoxOldWidth = OrganizeGroupBoxWidth;
             FilterGroupBox.Width = FilterGroupBoxCurrentWidth = FilterGroupBoxOldWidth = FilterGroupBoxWidth;
@@ -634,7 +634,7 @@ namespace Personal_Data_Librarian
             FilterTabPageOldWidth = OrganizeTabPageOldWidth = OrganizeTabPage.Width;
             FilterTabPageOldHeight = OrganizeTabPageOldHeight = OrganizeTabPage.Height;
         }
-        private void button2_Click(object sender, System.EventArgs e) {
+        private void AddWatchFolderButton_Click(object sender, System.EventArgs e) {
             Dialog.ShowNewFolderButton = false;
             if (Dialog.ShowDialog() == DialogResult.OK) {
                 string tmp = Dialog.SelectedPath;
@@ -723,14 +723,14 @@ namespace Personal_Data_Librarian
             }
         }
 
-        private void button1_Click(object sender, System.EventArgs e) {
+        private void RemoveWatchFolderButton_Click(object sender, System.EventArgs e) {
             if (WatchFolders.SelectedItems.Count != 0) {
                 ((FileSystemWatcher)WatchFolders.SelectedItems[0].Tag).EnableRaisingEvents = false;
                 WatchFolders.Items.Remove(WatchFolders.SelectedItems[0]);
             }
         }
 
-        private void button3_Click(object sender, System.EventArgs e) {
+        private void AddOutlookFolderButton_Click(object sender, System.EventArgs e) {
             OutlookBrowser ob = new OutlookBrowser();
             ob.RootFolder = Outlook.GetNamespace("MAPI").Folders["Personal Folders"];
             if (ob.ShowDialog(this) == DialogResult.OK && ob.SelectedFolderPath != null) {
@@ -744,13 +744,13 @@ namespace Personal_Data_Librarian
             }
         }
 
-        private void button4_Click(object sender, System.EventArgs e) {
+        private void RemoveOutlookFolderButton_Click(object sender, System.EventArgs e) {
             if (OutlookFolders.SelectedItems.Count != 0) {
                 OutlookFolders.Items.Remove(OutlookFolders.SelectedItems[0]);
             }
         }
 
-        private void button5_Click(object sender, System.EventArgs e) {
+        private void ImportWatchedFoldersButton_Click(object sender, System.EventArgs e) {
             ImportWatchedFolders(true);
         }
 

@@ -499,13 +499,13 @@ namespace Personal_Data_Librarian
 				FilterTabPageOldWidth = OrganizeTabPageOldWidth = OrganizeTabPage.Width;
 				FilterTabPageOldHeight = OrganizeTabPageOldHeight = OrganizeTabPage.Height;
 
-				if(groupBox2.Width <= 0)
+				if(ItemBox.Width <= 0)
 					OrganizeGroupBox.Width = OrganizeGroupBoxCurrentWidth = OrganizeTabPage.Width / 2;
-				if(groupBox5.Width <= 0)
+				if(FilterItemBox.Width <= 0)
 					FilterGroupBox.Width = FilterGroupBoxCurrentWidth = OrganizeTabPage.Width / 2;
-				if(groupBox8.Height <= 0)
+				if(UserBox.Height <= 0)
 					StandardBox.Height = StandardViewCurrentHeight = OrganizeTabPage.Height / 2;
-				if(groupBox6.Height <= 0)
+				if(FilterUserBox.Height <= 0)
 					FilterStandardBox.Height = FilterStandardViewCurrentHeight = OrganizeTabPage.Height / 2;
 				if(CategorizeNotesThumbnailBox.Height <= 0)
 					ItemView.Height = ItemViewCurrentHeight = OrganizeTabPage.Height / 2;

@@ -546,7 +546,7 @@ namespace Personal_Data_Librarian
                 }
             }
 
-        private void menuItem6_Click(object sender, EventArgs e)
+        private void AboutMenuItem_Click(object sender, EventArgs e)
         {
             AboutBox about = new AboutBox();
             if (Release)

@@ -73,12 +73,12 @@ namespace Personal_Data_Librarian
     MenuItem ItemActivateMenuItem;
 
     private System.Windows.Forms.GroupBox OrganizeGroupBox;
-    private System.Windows.Forms.GroupBox groupBox2;
+    private System.Windows.Forms.GroupBox ItemBox;
     private System.Windows.Forms.ListView ItemView;
     private System.Windows.Forms.Splitter OrganizeItemSplitter;
     private System.Windows.Forms.Splitter OrganizeTabSplitter;
     private System.Windows.Forms.GroupBox FilterGroupBox;
-    private System.Windows.Forms.GroupBox groupBox5;
+    private System.Windows.Forms.GroupBox FilterItemBox;
     private System.Windows.Forms.Splitter FilterItemSplitter;
     private System.Windows.Forms.ListView FilterItemView;
     private System.Windows.Forms.Splitter FilterTabSplitter;
@@ -146,14 +146,14 @@ namespace Personal_Data_Librarian
 		private System.Windows.Forms.MenuItem ColumnsMenuItem;
 		private System.Windows.Forms.MenuItem StandardRefreshMenuItem;
 		private Outlook.Application Outlook;
-		private System.Windows.Forms.MenuItem menuItem1;
-    private System.Windows.Forms.MenuItem menuItem5;
-    private System.Windows.Forms.MenuItem menuItem6;
+		private System.Windows.Forms.MenuItem ActionsMenu;
+    private System.Windows.Forms.MenuItem HelpMenu;
+    private System.Windows.Forms.MenuItem AboutMenuItem;
 		private System.Windows.Forms.TreeView FilterStandardView;
-    private System.Windows.Forms.GroupBox groupBox6;
+    private System.Windows.Forms.GroupBox FilterUserBox;
     private System.Windows.Forms.TreeView FilterUserView;
     private System.Windows.Forms.TreeView StandardView;
-    private System.Windows.Forms.GroupBox groupBox8;
+    private System.Windows.Forms.GroupBox UserBox;
     private System.Windows.Forms.TreeView UserView;
     private System.Windows.Forms.GroupBox FilterStandardBox;
     private System.Windows.Forms.GroupBox StandardBox;
@@ -194,12 +194,12 @@ namespace Personal_Data_Librarian
     private System.Windows.Forms.PictureBox ImageBox;
     private System.Windows.Forms.PictureBox FilterImageBox;
     private System.Windows.Forms.MenuItem NewCategoryMenuItem;
-    private System.Windows.Forms.MenuItem menuItem2;
+    private System.Windows.Forms.MenuItem ImportMenu;
     private System.Windows.Forms.MenuItem ImportFileMenuItem;
     private System.Windows.Forms.MenuItem LoadInboxMenuItem;
     private System.Windows.Forms.MenuItem LoadOutboxMenuItem;
     private System.Windows.Forms.OpenFileDialog ImportFileDialog;
-    private System.Windows.Forms.MenuItem MenuItem;
+    private System.Windows.Forms.MenuItem ImportFolderMenuItem;
     private System.Windows.Forms.FolderBrowserDialog Dialog;
     private System.Windows.Forms.MenuItem ImportOutlookMenuItem;
     private System.Windows.Forms.MenuItem UserNewMenuItem;
@@ -213,15 +213,15 @@ namespace Personal_Data_Librarian
     private bool WatchMyDocuments;
     private FileSystemWatcher DocumentWatcher;
     private System.Windows.Forms.TabPage WatchTabPage;
-    private System.Windows.Forms.Label label1;
-    private System.Windows.Forms.Button button1;
-    private System.Windows.Forms.Button button2;
+    private System.Windows.Forms.Label FileFoldersLabel;
+    private System.Windows.Forms.Button RemoveWatchFolderButton;
+    private System.Windows.Forms.Button AddWatchFolderButton;
     private System.Windows.Forms.ListView WatchFolders;
     private System.Windows.Forms.ListView OutlookFolders;
-    private System.Windows.Forms.Button button3;
-    private System.Windows.Forms.Button button4;
-    private System.Windows.Forms.Label label2;
-    private System.Windows.Forms.Button button5;
+    private System.Windows.Forms.Button AddOutlookFolderButton;
+    private System.Windows.Forms.Button RemoveOutlookFolderButton;
+    private System.Windows.Forms.Label OutlookFoldersLabel;
+    private System.Windows.Forms.Button ImportWatchedFoldersButton;
     private int ClientSizeHeight;
     private int ClientSizeWidth;
     private int OrganizeGroupBoxWidth;
@@ -236,7 +236,7 @@ namespace Personal_Data_Librarian
     private int FindHelpViewWidth;
     private int OrganizeTabPageWidth;
     private int FilterTabPageWidth;
-    private MenuItem menuItem3;
+    private MenuItem ResetWindowsMenuItem;
     private System.ComponentModel.Container components;
     private Image.GetThumbnailImageAbort myCallback;
 
@@ -353,19 +353,19 @@ namespace Personal_Data_Librarian
 
         this.UserView.Location = new System.Drawing.Point(170, this.StandardView.Location.Y);
         this.UserView.Size = new System.Drawing.Size(144, this.StandardView.Size.Height);
-        this.groupBox8.Location = new System.Drawing.Point(160, this.StandardBox.Location.Y);
-        this.groupBox8.Size = new System.Drawing.Size(160, this.StandardBox.Size.Height);
+        this.UserBox.Location = new System.Drawing.Point(160, this.StandardBox.Location.Y);
+        this.UserBox.Size = new System.Drawing.Size(160, this.StandardBox.Size.Height);
 
 
         this.FilterUserView.Location = new System.Drawing.Point(170, this.FilterUserView.Location.Y);
         this.FilterUserView.Size = new System.Drawing.Size(144, this.FilterUserView.Size.Height);
-        this.groupBox6.Location = new System.Drawing.Point(160, this.groupBox6.Location.Y - 10);
-        this.groupBox6.Size = new System.Drawing.Size(160, this.groupBox6.Size.Height + 10);
+        this.FilterUserBox.Location = new System.Drawing.Point(160, this.FilterUserBox.Location.Y - 10);
+        this.FilterUserBox.Size = new System.Drawing.Size(160, this.FilterUserBox.Size.Height + 10);
 
         this.OrganizeGroupBox.Size = new System.Drawing.Size(OrganizeGroupBoxSavedWidth, this.OrganizeGroupBox.Size.Height);
         this.OrganizeTabPage.Size = new System.Drawing.Size(OrganizeTabPageWidth, this.OrganizeTabPage.Size.Height);
 
-        this.FilterGroupBox.Size = new System.Drawing.Size(groupBox5.Size.Width, this.FilterGroupBox.Size.Height);
+        this.FilterGroupBox.Size = new System.Drawing.Size(FilterItemBox.Size.Width, this.FilterGroupBox.Size.Height);
         this.FilterTabPage.Size = new System.Drawing.Size(FilterTabPageWidth, this.FilterTabPage.Size.Height);
         this.Size = new System.Drawing.Size(SizeWidth, SizeHeight);
         this.ItemView.Size = new System.Drawing.Size(OrganizeGroupBoxSavedWidth, ItemView.Size.Height);

@@ -89,7 +89,7 @@ namespace Personal_Data_Librarian.Tests
 
 		[Theory]
 		[InlineData("ImportFolderButton_Click")]
-		[InlineData("MenuItem_Click")]
+		[InlineData("ImportFolderMenuItem_Click")]
 		public void ImportFileFolderMakesCategoriesOfItsFolders(string Handler)
 		{
 			Pdl.Run(() =>

@@ -43,7 +43,7 @@ namespace Personal_Data_Librarian.Tests
 				using (Pdl P = Pdl.Start())
 				{
 					Func<string> Shown = Pdl.Modal("OK");
-					P.Click("menuItem6_Click");
+					P.Click("AboutMenuItem_Click");
 					Assert.Contains("Version 1.0.4", Shown());
 					Assert.Contains("Trial, Expires " + DateTime.Parse(P.Get<string>("Expiration")), Shown());
 				}

@@ -15,7 +15,7 @@ namespace Personal_Data_Librarian.Tests
 			Func<string> Refused = () => null;
 			P.Get<FolderBrowserDialog>("Dialog").SelectedPath = Folder;
 			Pdl.Modal("OK", Dialog => { if (Refuse) Refused = Pdl.Modal("OK"); });
-			P.Click("button2_Click");
+			P.Click("AddWatchFolderButton_Click");
 			return Refused;
 		}
 
@@ -37,7 +37,7 @@ namespace Personal_Data_Librarian.Tests
 					List.Items[0].Selected = true;
 					P.Get<TabControl>("TabControl").SelectedIndex = 2;
 					List.Items[0].Selected = true;
-					P.Click("button1_Click");
+					P.Click("RemoveWatchFolderButton_Click");
 					Assert.Empty(List.Items);
 					Assert.False(Watcher.EnableRaisingEvents);
 				}
@@ -77,7 +77,7 @@ namespace Personal_Data_Librarian.Tests
 						Watch(P, Folder);
 						P.Watchers(false);
 						Pdl.Write("watched/b.txt");
-						P.Click("button5_Click");
+						P.Click("ImportWatchedFoldersButton_Click");
 						Assert.Equal(new[] { "a.txt", "b.txt" }, P.Rows().OrderBy(N => N));
 
 						// An Outlook folder: Add through the Outlook browser, refused twice, Remove.
@@ -88,16 +88,16 @@ namespace Personal_Data_Librarian.Tests
 							Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes[0];
 						};
 						Pdl.Modal("OK", Pick);
-						P.Click("button3_Click");
+						P.Click("AddOutlookFolderButton_Click");
 						Assert.Equal(new[] { @"\\Personal Folders\Inbox\Projects" }, Outlook.Items.Cast<ListViewItem>().Select(L => L.Text));
 						Func<string> Refused = () => null;
 						Pdl.Modal("OK", Dialog => { Pick(Dialog); Refused = Pdl.Modal("OK"); });
-						P.Click("button3_Click");
+						P.Click("AddOutlookFolderButton_Click");
 						Assert.Contains("You are already watching this folder", Refused());
 						Outlook.Items.Add("other");
 						P.Get<TabControl>("TabControl").SelectedIndex = 2;
 						Outlook.Items[1].Selected = true;
-						P.Click("button4_Click");
+						P.Click("RemoveOutlookFolderButton_Click");
 						Assert.Single(Outlook.Items);
 						P.Click("SaveMenuItem_Click");
 						System.Xml.XmlDocument Saved = new System.Xml.XmlDocument();
@@ -111,7 +111,7 @@ namespace Personal_Data_Librarian.Tests
 						Assert.Equal(new[] { @"\\Personal Folders\Inbox\Projects" }, P.Get<ListView>("OutlookFolders").Items.Cast<ListViewItem>().Select(L => L.Text));
 						Assert.NotNull(Pdl.Find(P.Categories, "Outlook", "Inbox", "Projects"));
 						Pdl.Write("watched/c.txt");
-						P.Click("button5_Click");
+						P.Click("ImportWatchedFoldersButton_Click");
 						Assert.Equal(new[] { "c.txt" }, P.Rows());
 					}
 				});
@@ -172,14 +172,14 @@ namespace Personal_Data_Librarian.Tests
 					Rearrange(P);
 					Assert.NotEqual(Start, Layout(P));
 					P.Click("SaveMenuItem_Click");
-					P.Click("menuItem3_Click");
+					P.Click("ResetWindowsMenuItem_Click");
 					Assert.Equal(Start, Layout(P));
 				}
 				using (Pdl P = Pdl.Start(false))
 				{
 					Assert.NotEqual(Start, Layout(P));
 					Rearrange(P);
-					P.Click("menuItem3_Click");
+					P.Click("ResetWindowsMenuItem_Click");
 					Assert.Equal(Start, Layout(P));
 					// Later resizes and the next save go on from the reset layout.
 					P.Click("SaveMenuItem_Click");
