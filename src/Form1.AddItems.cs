@@ -23,8 +23,6 @@ namespace Personal_Data_Librarian
 
 		private void ItemView_DragEnter(object Sender, System.Windows.Forms.DragEventArgs E)
 		{
-			string[] SL = E.Data.GetFormats();
-
 			if ( E.Data.GetDataPresent(DataFormats.FileDrop) || E.Data.GetDataPresent("RenPrivateSourceFolder") || E.Data.GetDataPresent("UniformResourceLocator") )
 			{
 				E.Effect = DragDropEffects.Copy;
@@ -678,8 +676,6 @@ namespace Personal_Data_Librarian
 
 			if ( E != null )
 			{
-				string StoreId = E.CurrentFolder.StoreID;
-
 				foreach ( object Item in E.Selection )
 				{
 					AddOutlookItem(E.CurrentFolder,Item,C);
@@ -692,8 +688,6 @@ namespace Personal_Data_Librarian
 		{
 			bool Changed = false;
 			Item T = null;
-
-			Items.GetEnumerator();
 
 			if ( !IDs.ContainsKey("URL") || !((Hashtable)IDs["URL"]).ContainsKey(S) )
 			{
@@ -806,8 +800,6 @@ namespace Personal_Data_Librarian
 			{
 				foreach ( string S in (string[])E.Data.GetData(DataFormats.FileDrop) )
 				{
-					FileInfo FI = new FileInfo(S);
-
 					if ( (File.GetAttributes(S) & FileAttributes.Directory) != 0 )
 						AddDirectory(S,null);
 					else

@@ -454,7 +454,6 @@ namespace Personal_Data_Librarian
 				}
 				else  // first item of object type (all others use individually)
 				{
-					string[] Formats = e.Data.GetFormats();
 					Category NewToPDLCategory;
 					if ((NewToPDLCategory = RootTemporaryCategory.Goto("New to PDL")) == null)
 					{
@@ -602,13 +601,13 @@ namespace Personal_Data_Librarian
 		{
 			if (TimerCount >= 60)  // reset registration
 				TimerCount = 0;
-			Category NewCategory;
+			Category Parent;
 			if (SelectedNode == null)         // shouldn't occur!
-				NewCategory = RootUserCategory;
+				Parent = RootUserCategory;
 			else
-				NewCategory = (Category)SelectedNode.Tag;
-			Category NewChild = EditCategory = new Category(NewCategory);
-			NewCategory.Node.Expand();
+				Parent = (Category)SelectedNode.Tag;
+			Category NewChild = EditCategory = new Category(Parent);
+			Parent.Node.Expand();
 			UserView.SelectedNode = SelectedNode = NewChild.Node;
 			SelectedNode.BeginEdit();
 			IsEditing = true;
@@ -738,9 +737,9 @@ namespace Personal_Data_Librarian
 			if (SelectedItems.Count > 0)
 			{
 				Value = true;
-				System.Collections.IDictionaryEnumerator SelectedItem = SelectedItems.GetEnumerator();
-				while (SelectedItem.MoveNext())
-					Value = Value && ThisCategory.Items.ContainsKey((int)SelectedItem.Key);
+				System.Collections.IDictionaryEnumerator ItemEnumerator = SelectedItems.GetEnumerator();
+				while (ItemEnumerator.MoveNext())
+					Value = Value && ThisCategory.Items.ContainsKey(ItemEnumerator.Key);
 			}
 			IgnoreChecks = true;
 			if (Value != ThisCategory.Node.Checked)

@@ -19,7 +19,7 @@ namespace Personal_Data_Librarian
 			{
 				Outlook = new Outlook.Application();
 			}
-			catch(Exception cke)
+			catch(Exception)
 			{
 				Outlook = null;
 			}
@@ -69,7 +69,7 @@ namespace Personal_Data_Librarian
 				{
 					Newdir.Create();
 				}
-				catch(Exception cs)
+				catch(Exception)
 				{
 					MessageBox.Show("Unable to create the Personal Data Librarian folder in your documents folder");
 					SaveOnExit = false;
@@ -687,7 +687,7 @@ namespace Personal_Data_Librarian
 				FilterColumns = new Hashtable();
 				FilterColumns.Add(1,new ItemColumn("Name",400));
 			}
-			if((Temp1 =(Category)RootTemporaryCategory.Goto("Uncategorized Items")) == null)
+			if((Temp1 =RootTemporaryCategory.Goto("Uncategorized Items")) == null)
 			{
 				Temp1 = new Category("Uncategorized Items",RootTemporaryCategory);
 				Temp1.Notes	= "Items that are not in any category";
@@ -700,19 +700,19 @@ namespace Personal_Data_Librarian
 				ch.Width  = ((ItemColumn)FilterColumns[n]).Width;
 				FilterItemView.Columns.Add(ch);
 			}
-			if((Temp1 =(Category)RootTemporaryCategory.Goto("Find Results")) == null)
+			if((Temp1 =RootTemporaryCategory.Goto("Find Results")) == null)
 			{
 				Temp1 = new Category("Find Results",RootTemporaryCategory);
 				Temp1.FilterNode.Remove();
 				Temp1.Notes	= "Results from the current find settings";
 			}
-			if((Temp1 =(Category)RootTemporaryCategory.Goto("New to PDL")) == null)
+			if((Temp1 =RootTemporaryCategory.Goto("New to PDL")) == null)
 			{
 				Temp1 = new Category("New to PDL",RootTemporaryCategory);
 				Temp1.Notes	= "New imported items";
 			}
 
-			if((Temp1 =(Category)RootTemporaryCategory.Goto("Last Import")) == null)
+			if((Temp1 =RootTemporaryCategory.Goto("Last Import")) == null)
 			{
 				Temp1 = new Category("Last Import",RootTemporaryCategory);
 				Temp1.Notes	= "Latest imported items";

@@ -664,8 +664,7 @@ namespace Personal_Data_Librarian
         }
         private void F_Created(object sender, FileSystemEventArgs e) {
             string[] ext = e.FullPath.Split(new char[] { '.' });
-            string System = e.FullPath;
-            string[] segments = System.Split(new char[] { Path.DirectorySeparatorChar });
+            string[] segments = e.FullPath.Split(new char[] { Path.DirectorySeparatorChar });
             if (ext[ext.Length - 1] != "tmp") {
                 if ((segments[segments.Length - 1].Length >= 2) && (segments[segments.Length - 1].Substring(0, 2) == "~$")) {
                 }
@@ -694,8 +693,7 @@ namespace Personal_Data_Librarian
         }
         private void F_Renamed(object sender, RenamedEventArgs e) {
             string[] ext = e.FullPath.Split(new char[] { '.' });
-            string System = e.FullPath;
-            string[] segments = System.Split(new char[] { Path.DirectorySeparatorChar });
+            string[] segments = e.FullPath.Split(new char[] { Path.DirectorySeparatorChar });
             if (ext[ext.Length - 1] != "tmp") {
                 if ((segments[segments.Length - 1].Length >= 2) && (segments[segments.Length - 1].Substring(0, 2) == "~$")) {
                 }

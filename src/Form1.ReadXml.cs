@@ -12,7 +12,7 @@ namespace Personal_Data_Librarian
 {
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		#region Software design
+		#region Xml Files
 
 		bool ReadXMLFile(string File)
 		{
@@ -164,7 +164,7 @@ namespace Personal_Data_Librarian
 										case "Attributes":
 										case "Categories":
 											if(ItemsByNumber.ContainsKey(ItemNumber = int.Parse(XMLReader.GetAttribute("Number"))))
-												LastFilterFileCategory.Items.Add(ItemNumber,(Item)(ItemsByNumber[ItemNumber]));
+												LastFilterFileCategory.Items.Add(ItemNumber,ItemsByNumber[ItemNumber]);
 											break;
 									}
 									break;
@@ -304,9 +304,9 @@ namespace Personal_Data_Librarian
 									{
 										case "WatchFolders":
 											String name = XMLReader.GetAttribute("Name");
-											ListViewItem tag = WatchFolders.Items.Add(name);
+											ListViewItem lvi = WatchFolders.Items.Add(name);
 											FileSystemWatcher w = new FileSystemWatcher(name);
-											tag.Tag = w;
+											lvi.Tag = w;
 											w.NotifyFilter = NotifyFilters.FileName;
 											w.Created += new FileSystemEventHandler(F_Created);
 											w.Renamed += new RenamedEventHandler(F_Renamed);

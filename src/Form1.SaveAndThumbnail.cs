@@ -117,7 +117,7 @@ namespace Personal_Data_Librarian
                         {
                             if(!ThisCategory.Items.ContainsKey(E.Key))
                             {
-                                ThisCategory.Items.Add(E.Key, (Item)E.Value);
+                                ThisCategory.Items.Add(E.Key, E.Value);
                             }
                         }
                     }
@@ -458,7 +458,7 @@ namespace Personal_Data_Librarian
                 Image I1;
                 Image I2;
 
-                Pieces = ((string)I.ID).Split('.');
+                Pieces = I.ID.Split('.');
                 if(Pieces.Length > 0)
                 {
                     Extension = Pieces[Pieces.Length - 1].ToLower();

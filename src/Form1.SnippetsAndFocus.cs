@@ -412,8 +412,6 @@ namespace Personal_Data_Librarian
 				}
 				else
 				{
-					e.Data.GetFormats();
-
 					Category C1;
 					if ((C1 = this.RootTemporaryCategory.Goto("New to PDL")) == null)
 					{

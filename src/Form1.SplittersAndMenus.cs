@@ -34,7 +34,7 @@ namespace Personal_Data_Librarian
                 }
                 CategorizeHelpView.Lines = "19".Split('\n');
             }
-            else if (e.KeyChar == 13)
+            else if (e.KeyChar == (char)Keys.Enter)
             {
                 if ((StandardView.SelectedNode != null))
                 {
@@ -60,7 +60,7 @@ namespace Personal_Data_Librarian
                 if (ItemView.Items.Count != 0) ItemView.Items[ItemView.Items.Count - 1].Selected = true;
                 CategorizeHelpView.Lines = "39".Split('\n');
             }
-            else if (e.KeyChar == 13)
+            else if (e.KeyChar == (char)Keys.Enter)
             {
                 if (UserView.SelectedNode != null)
                 {
