@@ -393,7 +393,13 @@ namespace Personal_Data_Librarian
 
 					if ( SL[SL.Length-1] != "tmp" )
 						if ( SL2[SL2.Length-1].Length < 2 || SL2[SL2.Length-1].Substring(0,2) != "~$" )
-							AddFile(FS[I],C);
+							try
+							{
+								AddFile(FS[I],C);
+							}
+							catch ( Exception )
+							{
+							}
 				}
 			}
 			catch ( Exception )

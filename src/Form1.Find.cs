@@ -741,33 +741,49 @@ namespace Personal_Data_Librarian
 	                    {
 	                      if(File.Exists(Path.Combine(I.Path, I.Name)))
 	                        {
-	                          Image myImage = Image.FromFile(Path.Combine(I.Path, I.Name));
-	                  
-	                          float x,y;
-	                          int a, b;
-
-	                          x = (float)FilterImageBox.Width/(float)myImage.Width;
-	                          y = (float)FilterImageBox.Height/(float)myImage.Height;
-
-	                          if(y < x)
+	                          Image myImage = null;
+	                          try
 	                            {
-	                              a = (int)(myImage.Width*y);
-	                              b = (int)(myImage.Height*y);
-	                            }
-	                          else
-	                            {
-	                              a = (int)(myImage.Width*x);
-	                              b = (int)(myImage.Height*x);
-	                            }
+	                              myImage = Image.FromFile(Path.Combine(I.Path, I.Name));
 	                  
-	                          Image myThumbnail = myImage.GetThumbnailImage(a,b,myCallback,IntPtr.Zero);
-	                          myImage.Dispose();
-                              if(FilterImageBox.Image != null)
-                                {
-                                  FilterImageBox.Image.Dispose();
-                                  FilterImageBox.Image = null;
-                                }
-                              FilterImageBox.Image = myThumbnail;
+	                              float x,y;
+	                              int a, b;
+
+	                              x = (float)FilterImageBox.Width/(float)myImage.Width;
+	                              y = (float)FilterImageBox.Height/(float)myImage.Height;
+
+	                              if(y < x)
+	                                {
+	                                  a = (int)(myImage.Width*y);
+	                                  b = (int)(myImage.Height*y);
+	                                }
+	                              else
+	                                {
+	                                  a = (int)(myImage.Width*x);
+	                                  b = (int)(myImage.Height*x);
+	                                }
+	                  
+	                              Image myThumbnail = myImage.GetThumbnailImage(a,b,myCallback,IntPtr.Zero);
+	                              myImage.Dispose();
+                                    if(FilterImageBox.Image != null)
+                                      {
+                                        FilterImageBox.Image.Dispose();
+                                        FilterImageBox.Image = null;
+                                      }
+                                    FilterImageBox.Image = myThumbnail;
+	                            }
+	                          catch(Exception)
+	                            {
+	                              if(myImage != null)
+	                                {
+	                                  myImage.Dispose();
+	                                }
+	                              if(FilterImageBox.Image != null)
+	                                {
+	                                  FilterImageBox.Image.Dispose();
+	                                  FilterImageBox.Image = null;
+	                                }
+	                            }
 	                        }
 	                      else
 	                        {
@@ -838,7 +854,8 @@ namespace Personal_Data_Librarian
                   CategorizeHelpView.Lines = "3: All items with this attribute are now displayed in the Item pane.\n\nThe first item has been selected. You can change the selection with the up and down arrows, or with the normal Windows selection procedures.\n\nThe selected items can be added or removed from categories by checking or unchecking the box next to the category name.".Split('\n');
                   IgnoreSelection = false;  
                 }
-              CategorizeHelpView.Lines = "24".Split('\n');
+              else
+                CategorizeHelpView.Lines = "24".Split('\n');
             }
           return;
 	    }

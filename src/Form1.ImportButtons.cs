@@ -198,6 +198,7 @@ namespace Personal_Data_Librarian
 					}
 				}
 			}
+			ob.Dispose();
 
 			Category last_import, new_to_pdl;
 

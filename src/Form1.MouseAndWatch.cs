@@ -203,6 +203,7 @@ namespace Personal_Data_Librarian
                     }
                 }
             }
+            Dialog.Dispose();
 
             // Re-select "New to PDL"
             c = RootTemporaryCategory.Goto("New to PDL");
@@ -420,7 +421,7 @@ namespace Personal_Data_Librarian
             {
                 if ((SelectedNode = FilterStandardView.GetNodeAt(e.X, e.Y)) != null)
                 {
-                    StandardView.SelectedNode = SelectedNode;
+                    FilterStandardView.SelectedNode = SelectedNode;
                     StandardExpandMenuItem.Visible = true;
                     StandardCollapseMenuItem.Visible = true;
                     StandardExpandAllMenuItem.Visible = true;
@@ -485,7 +486,7 @@ namespace Personal_Data_Librarian
                 if (FilterItemView.SelectedItems.Count > 0)
                 {
                     ItemDeleteMenuItem.Visible = true;
-                    if (ItemView.SelectedItems.Count == 1)
+                    if (FilterItemView.SelectedItems.Count == 1)
                     {
                         ItemActivateMenuItem.Visible = true;
                     }
@@ -735,11 +736,13 @@ namespace Personal_Data_Librarian
                 foreach (ListViewItem lvi in OutlookFolders.Items) {
                     if (lvi.Text == ob.SelectedFolderPath) {
                         MessageBox.Show("You are already watching this folder");
+                        ob.Dispose();
                         return;
                     }
                 }
                 OutlookFolders.Items.Add(ob.SelectedFolderPath);
             }
+            ob.Dispose();
         }
 
         private void RemoveOutlookFolderButton_Click(object sender, System.EventArgs e) {

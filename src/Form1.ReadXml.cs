@@ -38,7 +38,7 @@ namespace Personal_Data_Librarian
 
 			try
 			{
-				XMLFile = new FileStream(File,FileMode.Open);
+				XMLFile = new FileStream(File,FileMode.Open,FileAccess.Read);
 			} 
 			catch (Exception) 
 			{
@@ -81,7 +81,10 @@ namespace Personal_Data_Librarian
 											if(XMLReader.GetAttribute("Type") == "File")
 											{
 												if(IDs.ContainsKey("File") && ((Hashtable)IDs["File"]).ContainsKey(XMLReader.GetAttribute("ID").ToLower()))
+												{
+													FileItem = null;
 													break;
+												}
 												FileItem = new Item(XMLReader.GetAttribute("Type"), XMLReader.GetAttribute("ID").ToLower(), ItemNumber = int.Parse(XMLReader.GetAttribute("Number")));
 											}
 											else
@@ -390,7 +393,8 @@ namespace Personal_Data_Librarian
 							switch(InFile)
 							{
 								case "Items":
-									FileItem.Notes = XMLReader.ReadString();
+									if(FileItem != null)
+										FileItem.Notes = XMLReader.ReadString();
 									break;
 								case "Attributes":
 								case "Categories":

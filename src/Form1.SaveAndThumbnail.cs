@@ -455,7 +455,7 @@ namespace Personal_Data_Librarian
                 float ScaleV;
                 int NewWidth;
                 int NewHeight;
-                Image I1;
+                Image I1 = null;
                 Image I2;
 
                 Pieces = I.ID.Split('.');
@@ -500,6 +500,10 @@ namespace Personal_Data_Librarian
                                 }
                                 catch(Exception)
                                 {
+                                    if(I1 != null)
+                                    {
+                                        I1.Dispose();
+                                    }
                                     if(this.ImageBox.Image != null)
                                     {
                                         this.ImageBox.Image.Dispose();

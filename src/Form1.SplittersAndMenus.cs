@@ -327,7 +327,7 @@ namespace Personal_Data_Librarian
             }
             FindHelpNotesBoxOldWidth = FindHelpNotesBoxCurrentWidth;
             FindHelpNotesBoxCurrentWidth = FindHelpNotesBox.Width;
-            FindHelpViewOldWidth = FindHelpNotesBoxCurrentWidth;
+            FindHelpViewOldWidth = FindHelpViewCurrentWidth;
             FindHelpView.Width = FindHelpViewCurrentWidth = FindHelpViewCurrentWidth * FindHelpNotesBoxCurrentWidth / FindHelpNotesBoxOldWidth;
         }
 
@@ -560,6 +560,7 @@ namespace Personal_Data_Librarian
                 about.LicenseInfo.Text = "Trial, Expires " + DateTime.Parse(Expiration).ToString();
             }
             about.ShowDialog(this);
+            about.Dispose();
         }
        
         private void RefreshMenuItem_Click(System.Object sender, System.EventArgs e)

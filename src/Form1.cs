@@ -489,6 +489,8 @@ namespace Personal_Data_Librarian
 			}
 			catch
 			{
+				if(XMLReader != null) XMLReader.Close();
+				if(XMLFile != null) XMLFile.Close();
 			}
 
 			Done = false;

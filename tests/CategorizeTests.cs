@@ -68,6 +68,8 @@ namespace Personal_Data_Librarian.Tests
 					P.Set("ClickedCategory", Uncategorized);
 					P.Click("StandardView_DoubleClick");
 					Assert.Equal(new[] { "http://example.com/" }, P.Rows());
+					P.Click("StandardView_MouseUp", Mouse(MouseButtons.Right, Uncategorized.Node));
+					Assert.StartsWith("3: All items with this attribute", P.Get<TextBox>("CategorizeHelpView").Text);
 
 					// Refresh after the URL was filed.
 					P.Categories.Goto("Outlook").AddItem(P.Items.Values.Cast<Item>().Single(I => I.Type == "URL"));
@@ -181,6 +183,14 @@ namespace Personal_Data_Librarian.Tests
 					Assert.False(Type.Node.IsExpanded);
 					P.Click("StandardExpandAllMenuItem_Click");
 					Assert.True(Type.Node.IsExpanded);
+					// The Find tab's attribute tree shares the menu.
+					P.Get<TabControl>("TabControl").SelectedIndex = 1;
+					P.Click("FilterStandardView_MouseDown", Mouse(MouseButtons.Right, Type.FilterNode));
+					Assert.Same(Type.FilterNode, P.Get<TreeView>("FilterStandardView").SelectedNode);
+					Assert.Same(Type.Node, P.Get<TreeView>("StandardView").SelectedNode);
+					P.Click("StandardCollapseMenuItem_Click");
+					Assert.False(Type.FilterNode.IsExpanded);
+					P.Get<TabControl>("TabControl").SelectedIndex = 0;
 
 					P.Set("ClickedCategory", Files);
 					P.Click("UserView_DoubleClick");

@@ -45,6 +45,10 @@ namespace Personal_Data_Librarian.Tests
 					Files.FilterNode.Checked = false;
 					Files.Goto("Sub").FilterNode.Checked = true;
 					Assert.Equal(new[] { "c.txt" }, P.Rows(0, "FilterItemView"));
+					// One found item selected: its right-click menu offers Launch.
+					P.Get<ListView>("FilterItemView").Items[0].Selected = true;
+					P.Click("FilterItemView_MouseDown", new MouseEventArgs(MouseButtons.Right, 1, 2, 2, 0));
+					Assert.True(P.Get<MenuItem>("ItemActivateMenuItem").Visible);
 
 					Tab(P, 0);
 					Assert.Equal(new[] { "c.txt" }, Pdl.Names(P.Temporary.Goto("Find Results")));
@@ -91,6 +95,14 @@ namespace Personal_Data_Librarian.Tests
 					P.Form.Size = new Size(P.Form.Width + 300, P.Form.Height + 200);
 					Application.DoEvents();
 					Assert.Equal(Share, (double)Left.Width / Page.Width, 2);
+
+					// After the Find tab's notes splitter moved, a resize still leaves the notes their room.
+					Control Box = P.Get<GroupBox>("FindHelpNotesBox"), Help = P.Get<TextBox>("FindHelpView");
+					Box.Width += 100;
+					P.Click("FilterNotesSplitter_SplitterMoved", new SplitterEventArgs(0, 0, 0, 0));
+					P.Form.Size = new Size(P.Form.Width + 50, P.Form.Height);
+					Application.DoEvents();
+					Assert.True(Help.Width < Box.Width, Help.Width + " < " + Box.Width);
 				}
 			});
 		}
@@ -160,6 +172,11 @@ namespace Personal_Data_Librarian.Tests
 					P.Click("FilterItemView_Enter");
 					Assert.NotNull(P.Get<PictureBox>("FilterImageBox").Image);
 					P.Call("DisplayFilterThumbNail", Url);
+					Assert.Null(P.Get<PictureBox>("FilterImageBox").Image);
+					// A picture that can't be read shows none.
+					P.Click("FilterItemView_Enter");
+					P.Call("AddFile", Pdl.Write("find/My Pictures/broken.png", "not a picture"), Files);
+					P.Call("DisplayFilterThumbNail", P.Items.Values.Cast<Item>().Single(I => I.Name == "broken.png"));
 					Assert.Null(P.Get<PictureBox>("FilterImageBox").Image);
 					foreach (ListViewItem L in Found.Items)
 						L.Selected = L.Text == "b.doc";

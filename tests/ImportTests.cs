@@ -98,6 +98,8 @@ namespace Personal_Data_Librarian.Tests
 				{
 					Pdl.Write("docs/a.txt");
 					Pdl.Write("docs/sub/b.txt");
+					// An entry that can't be read (Mono takes the backslash in its name for a separator) is passed over.
+					System.Diagnostics.Process.Start("touch", "'" + Path.Combine(Pdl.Home, "docs", "back\\slash.txt") + "'").WaitForExit();
 					P.Get<FolderBrowserDialog>("Dialog").SelectedPath = Path.Combine(Pdl.Home, "docs");
 					Pdl.Modal("OK");
 					P.Click(Handler);

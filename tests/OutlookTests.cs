@@ -98,6 +98,12 @@ namespace Personal_Data_Librarian.Tests
 			{
 				using (Pdl P = Pdl.Start())
 				{
+					// Cancel imports nothing.
+					Form Browser = null;
+					Pdl.Modal("Cancel", Dialog => Browser = Dialog);
+					P.Click(Handler);
+					Assert.True(Browser.IsDisposed);
+					Assert.Empty(P.Items);
 					Pdl.Modal("OK", Dialog =>
 					{
 						TreeView Tree = Pdl.All(Dialog).OfType<TreeView>().Single();

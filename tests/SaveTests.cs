@@ -37,6 +37,15 @@ namespace Personal_Data_Librarian.Tests
 					P.Get<Splash>("SplashForm").ShowAgain.Checked = true;
 					P.Click("SaveMenuItem_Click");
 				}
+				// A second item with a.txt's ID in other letters is passed over, its notes too.
+				System.Xml.XmlDocument Library = new System.Xml.XmlDocument();
+				Library.Load(Saved());
+				System.Xml.XmlElement A = (System.Xml.XmlElement)Library.SelectSingleNode("/PDL/Items/Item[@Name='a.txt']"), Twin = (System.Xml.XmlElement)A.CloneNode(true);
+				Twin.SetAttribute("ID", A.GetAttribute("ID").ToUpper());
+				Twin.SetAttribute("Number", "999");
+				Twin["Notes"].InnerText = "the twin's";
+				A.ParentNode.InsertAfter(Twin, A);
+				Library.Save(Saved());
 				using (Pdl P = Pdl.Start(false))
 				{
 					Category Projects = P.Categories.Goto("Projects");

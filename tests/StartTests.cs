@@ -36,16 +36,39 @@ namespace Personal_Data_Librarian.Tests
 		}
 	
 		[Fact]
+		public void AnItemsFileThatCantBeReadIsNotHeldOpen()
+		{
+			// An earlier PDL's items file, in the working folder, with a length that is no number.
+			string Old = Path.Combine(Environment.CurrentDirectory, "Personal_Data_Librarian.items");
+			File.WriteAllText(Old, "<Items><Item Length=\"long\" /></Items>");
+			try
+			{
+				Pdl.Run(() =>
+				{
+					using (Pdl P = Pdl.Start())
+					using (new FileStream(Old, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+						Assert.Empty(P.Items);
+				});
+			}
+			finally
+			{
+				File.Delete(Old);
+			}
+		}
+
+		[Fact]
 		public void AboutShowsTheVersionAndTheTrialsEnd()
 		{
 			Pdl.Run(() =>
 			{
 				using (Pdl P = Pdl.Start())
 				{
-					Func<string> Shown = Pdl.Modal("OK");
+					Form About = null;
+					Func<string> Shown = Pdl.Modal("OK", Dialog => About = Dialog);
 					P.Click("AboutMenuItem_Click");
 					Assert.Contains("Version 1.0.4", Shown());
 					Assert.Contains("Trial, Expires " + DateTime.Parse(P.Get<string>("Expiration")), Shown());
+					Assert.True(About.IsDisposed);
 				}
 			});
 		}

@@ -82,18 +82,22 @@ namespace Personal_Data_Librarian.Tests
 
 						// An Outlook folder: Add through the Outlook browser, refused twice, Remove.
 						ListView Outlook = P.Get<ListView>("OutlookFolders");
+						Form Browser = null;
 						Action<Form> Pick = Dialog =>
 						{
+							Browser = Dialog;
 							TreeView Tree = Pdl.All(Dialog).OfType<TreeView>().Single();
 							Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes[0];
 						};
 						Pdl.Modal("OK", Pick);
 						P.Click("AddOutlookFolderButton_Click");
 						Assert.Equal(new[] { @"\\Personal Folders\Inbox\Projects" }, Outlook.Items.Cast<ListViewItem>().Select(L => L.Text));
+						Assert.True(Browser.IsDisposed);
 						Func<string> Refused = () => null;
 						Pdl.Modal("OK", Dialog => { Pick(Dialog); Refused = Pdl.Modal("OK"); });
 						P.Click("AddOutlookFolderButton_Click");
 						Assert.Contains("You are already watching this folder", Refused());
+						Assert.True(Browser.IsDisposed);
 						Outlook.Items.Add("other");
 						P.Get<TabControl>("TabControl").SelectedIndex = 2;
 						Outlook.Items[1].Selected = true;
